@@ -31,7 +31,7 @@ namespace Jalriren.SceneController
 		private Text _balloonSerif;
 		
 		[SerializeField]
-		private ExchangeItemListScrollView _exchangeItemListScrollView;
+		private ExchangeSoulListScrollView _exchangeItemListScrollView;
 		
 		[SerializeField]
 		private GameObject _equipmentIconTexturesPrefab;

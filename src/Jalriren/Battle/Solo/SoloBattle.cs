@@ -1,0 +1,6 @@
+namespace Jalriren.Battle.Solo
+{
+    public class SoloBattle : BaseBattle
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Jalriren.Battle.UI
+{
+    public class BuffIconAsset : ScriptableObject
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalriren.Core
+{
+    public class SaveData : SavableSingleton<SaveData>
+    {
+        public bool loseFlg;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Jalriren.Core
+{
+    public enum WindowType
+    {
+        Confirm,
+        YesNo
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalriren.Proxy
+{
+    public class FayeProxy
+    {
+        public void ReturnToTitle()
+        {
+        }
+    }
+}

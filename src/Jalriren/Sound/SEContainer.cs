@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Jalriren.Sound
+{
+    public class SEContainer : MonoBehaviour
+    {
+        public int playCount;
+
+        public void PlaySE()
+        {
+            playCount++;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalriren.Sound
+{
+    public class SEPlayer
+    {
+        public void FadeOutAll(float time)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+namespace Jalriren.UI
+{
+    public class ColorOutlinedTextButton : Button
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Jalriren.UI
+{
+    public class EquipmentIconTextures : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Jalriren.VO
+{
+    public class EnemyUnitVO : UnitVOBase
+    {
+        public int battle_index;
+        public bool alive = true;
+    }
+}

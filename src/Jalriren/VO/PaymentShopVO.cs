@@ -1,0 +1,6 @@
+namespace Jalriren.VO
+{
+    public class PaymentShopVO
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalriren.VO
+{
+    public class UnitVOBase
+    {
+        public string name;
+    }
+}

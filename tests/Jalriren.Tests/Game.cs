@@ -1,0 +1,42 @@
+using System;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Jalriren.Tests
+{
+    // App and the engine are static: one stand-in server and one App for the whole run.
+    public static class Game
+    {
+        private static bool _started;
+
+        public static void Start()
+        {
+            if (!_started)
+            {
+                _started = true;
+                Host.Start(Host.DefaultDataPath());
+            }
+        }
+
+        public static void Open(string name)
+        {
+            Start();
+            Host.Open(name);
+            EngineLoop.RunFor(0.3f);
+        }
+
+        public static void Click(string name)
+        {
+            Assert.True(Host.Click(name), "no active button " + name);
+            EngineLoop.RunFor(0.3f);
+        }
+
+        public static bool Wait(Func<bool> done)
+        {
+            return EngineLoop.RunUntil(done, 5f);
+        }
+    }
+}
