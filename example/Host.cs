@@ -35,10 +35,10 @@ namespace Example
         {
             var type = typeof(App).Assembly.GetTypes().FirstOrDefault(t => t.Name == name + "SceneController")
                 ?? typeof(App).Assembly.GetTypes().FirstOrDefault(t => t.Name == name);
-            var load = type == null ? null : type.GetMethod("Load", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null);
+            var load = type == null ? null : type.GetMethods(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(m => m.Name == "Load" && m.GetParameters().All(p => p.IsOptional));
             if (load != null)
             {
-                load.Invoke(null, null);
+                load.Invoke(null, load.GetParameters().Select(p => p.DefaultValue).ToArray());
             }
             else
             {
@@ -51,9 +51,10 @@ namespace Example
         {
             var windows = WindowManager.instance.GetComponentsInChildren<WindowBase>();
             var scope = windows.Length > 0 ? new[] { windows.Last().gameObject, WindowManager.instance.GetComponentsInChildren<WindowModal>().Last().gameObject }
+                : StoryManager.Instance.gameObject.activeSelf ? new[] { StoryManager.Instance.gameObject }
                 : UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects();
             return scope.SelectMany(go => go.GetComponentsInChildren<Button>())
-                .LastOrDefault(b => b.name == name && b.interactable);
+                .LastOrDefault(b => (b.name == name || b.GetComponentsInChildren<Text>().Any(t => t.text == name)) && b.interactable);
         }
 
         public static bool Click(string name)
@@ -75,6 +76,7 @@ namespace Example
             {
                 Print(root, 0, text);
             }
+            Print(StoryManager.Instance.gameObject, 0, text);
             Print(WindowManager.instance.gameObject, 0, text);
             return text.ToString();
         }

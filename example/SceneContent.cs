@@ -106,8 +106,12 @@ namespace Example
         {
             var app = new GameObject("App");
             app.SetActive(false);
+            var story = Child<StoryManager>(app, "StoryManager").gameObject;
+            story.AddComponent<CanvasGroup>();
+            story.FindDeep("backgroundPanelGO", true).AddComponent<Image>();
+            Child<Text>(story.FindDeep("skipButtonGO", true).AddComponent<Button>().gameObject, "Text").text = "スキップ";
+            story.SetActive(false);
             Child<WindowManager>(app, "WindowManager");
-            Child<StoryManager>(app, "StoryManager").gameObject.SetActive(false);
             app.AddComponent<App>();
             app.SetActive(true);
         }

@@ -61,7 +61,7 @@ namespace GameServer
             }
             server._listener.Prefixes.Add(prefix);
             server._listener.Start();
-            server.Listen();
+            System.Threading.Tasks.Task.Run(() => server.Listen());
             return server;
         }
 

@@ -154,17 +154,11 @@ namespace UnityEngine
                 {
                     return null;
                 }
-                if (_assetRoot == null)
-                {
-                    _assetRoot = new GameObject("Assets");
-                    _assetRoot.SetActive(false);
-                    Object.DontDestroyOnLoad(_assetRoot);
-                }
                 EngineLoop._building++;
                 try
                 {
                     asset = build();
-                    asset.transform.SetParent(_assetRoot.transform, false);
+                    asset.transform.SetParent(assetRoot, false);
                 }
                 finally
                 {
@@ -173,6 +167,55 @@ namespace UnityEngine
                 _assets[path] = asset;
             }
             return asset as T ?? asset.GetComponent<T>();
+        }
+
+        internal static Transform assetRoot
+        {
+            get
+            {
+                if (_assetRoot == null)
+                {
+                    _assetRoot = new GameObject("Assets");
+                    _assetRoot.SetActive(false);
+                    Object.DontDestroyOnLoad(_assetRoot);
+                }
+                return _assetRoot.transform;
+            }
+        }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get { return true; } }
+    }
+
+    public sealed class AssetBundleCreateRequest : AsyncOperation
+    {
+        public AssetBundle assetBundle { get; internal set; }
+    }
+
+    public sealed class AssetBundleRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public sealed class AssetBundle : Object
+    {
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
+        {
+            return new AssetBundleCreateRequest { assetBundle = new AssetBundle { name = path } };
+        }
+
+        public AssetBundleRequest LoadAssetAsync(string name)
+        {
+            var asset = new GameObject(name);
+            asset.transform.SetParent(Resources.assetRoot, false);
+            return new AssetBundleRequest { asset = asset };
+        }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            _destroyed = true;
         }
     }
 
@@ -203,7 +246,7 @@ namespace UnityEngine
         public WWW(string url, WWWForm form)
         {
             this.url = url;
-            _request = Send(url, form);
+            _request = Task.Run(() => Send(url, form));
         }
 
         private static async Task<KeyValuePair<string, string>> Send(string url, WWWForm form)

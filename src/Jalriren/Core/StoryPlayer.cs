@@ -15,6 +15,8 @@ namespace Jalriren.Core
         private Dictionary<string, GameObject> _objects;
         private Action _onFinished;
         private int _sceneIndex;
+        private GameObject _background;
+        private GameObject _faceScene;
 
         public void Initialize(StoryVO storyVO, Dictionary<string, Texture2D> textures, Dictionary<string, GameObject> objects, Action onFinished)
         {
@@ -24,51 +26,35 @@ namespace Jalriren.Core
             _sceneIndex = -1;
             _nextButton.onClick.RemoveAllListeners();
             _nextButton.onClick.AddListener(Next);
-            SetActive(storyVO.story_bg_asset_bundle_path, true);
+            _background = Show(storyVO.story_bg_asset_bundle_path);
             Next();
         }
 
         private void Next()
         {
-            if (_sceneIndex >= 0)
-            {
-                SetActive(_storyVO.sceneVOs[_sceneIndex].face_scene_asset_bundle_path, false);
-            }
+            Destroy(_faceScene);
             _sceneIndex++;
             if (_sceneIndex >= _storyVO.sceneVOs.Count)
             {
-                var onFinished = _onFinished;
-                _onFinished = null;
-                onFinished();
+                _onFinished();
                 return;
             }
             var sceneVO = _storyVO.sceneVOs[_sceneIndex];
             _text.text = sceneVO.text;
-            SetActive(sceneVO.face_scene_asset_bundle_path, true);
+            _faceScene = Show(sceneVO.face_scene_asset_bundle_path);
         }
 
-        private void SetActive(string bundleName, bool active)
+        private GameObject Show(string bundleName)
         {
-            GameObject go;
-            if (bundleName != null && _objects.TryGetValue(bundleName, out go) && go != null)
-            {
-                go.SetActive(active);
-            }
+            GameObject asset;
+            return bundleName != null && _objects.TryGetValue(bundleName, out asset) ? Instantiate(asset, transform) : null;
         }
 
         public void Dispose()
         {
             _nextButton.onClick.RemoveAllListeners();
-            if (_objects != null)
-            {
-                foreach (var go in _objects.Values)
-                {
-                    if (go != null)
-                    {
-                        go.SetActive(false);
-                    }
-                }
-            }
+            Destroy(_faceScene);
+            Destroy(_background);
             _text.text = string.Empty;
             _onFinished = null;
         }

@@ -2,6 +2,7 @@ using Jalriren.Core;
 using Jalriren.VO;
 using LitJson;
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Jalriren.Proxy
@@ -28,6 +29,11 @@ namespace Jalriren.Proxy
                 App.core.playerVO = To<PlayerVO>(json["player"]);
                 onSuccess();
             }, onError);
+        }
+
+        public void LoadPowerItems(Action<List<PowerItemVO>> onLoaded)
+        {
+            Post("/payment/power_items", null, json => onLoaded(To<List<PowerItemVO>>(json["power_items"])));
         }
 
         public void PreparePayment(int code, int ageType, Action<JsonData> onResult)

@@ -22,14 +22,10 @@ namespace Jalriren.Proxy
             {
                 onSuccess(JsonMapper.ToObject(www.text));
             }
-            else if (onError != null)
-            {
-                onError();
-            }
             else
             {
                 var message = string.IsNullOrEmpty(www.text) ? www.error : (string)JsonMapper.ToObject(www.text)["error"];
-                WindowManager.OpenWithModal(ConfirmWindow.Build("エラー", message, null, "閉じる"), true);
+                WindowManager.OpenWithModal(ConfirmWindow.Build("エラー", message, onError, "閉じる"), true);
             }
         }
 

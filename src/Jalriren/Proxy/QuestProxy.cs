@@ -13,6 +13,13 @@ namespace Jalriren.Proxy
             Post("/quest/event", null, json => onLoaded(To<EventQuestVO>(json["event_quest"])));
         }
 
+        public void LoadQuests(int npcCode, Action<List<QuestVO>> onLoaded)
+        {
+            var form = new WWWForm();
+            form.AddField("npc_code", npcCode);
+            Post("/quest/list", form, json => onLoaded(To<List<QuestVO>>(json["quests"])));
+        }
+
         public void Accept(int questId, int npcCode, Action<List<QuestVO>, StoryVO> onSuccess)
         {
             var form = new WWWForm();

@@ -3,13 +3,13 @@ using Jalriren.VO;
 
 namespace Jalriren.SceneController
 {
-    public class EventQuestInfoSceneController : SceneControllerBase
+    public class EventQuestInfoSceneController : QuestInfoSceneController
     {
         public override string sceneName { get { return "EventQuestInfo"; } }
 
-        public static void Load(QuestVO questVO)
+        public static new void Load(QuestVO questVO)
         {
-            SceneLoader.Instance.LoadSceneAsync("EventQuestInfo", null);
+            SceneLoader.Instance.LoadSceneAsync("EventQuestInfo", (c) => (c as EventQuestInfoSceneController).Init(questVO));
         }
 
         protected override void Awake()

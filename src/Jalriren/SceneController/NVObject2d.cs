@@ -17,7 +17,8 @@ namespace Jalriren.SceneController
 
         protected Vector3 Calculate2D(Vector3 a_position)
         {
-            return new Vector3(a_position.x * PIXELS_PER_UNIT, (a_position.z + a_position.y) * PIXELS_PER_UNIT + _baseHeight, 0f);
+            var p = a_position - _uiCamera.transform.position;
+            return new Vector3(p.x * PIXELS_PER_UNIT, (p.z + p.y) * PIXELS_PER_UNIT + _baseHeight, 0f);
         }
     }
 }

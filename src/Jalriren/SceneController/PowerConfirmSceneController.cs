@@ -1,4 +1,6 @@
 using Jalriren.Core;
+using Jalriren.VO;
+using System.Collections.Generic;
 
 namespace Jalriren.SceneController
 {
@@ -15,6 +17,26 @@ namespace Jalriren.SceneController
         {
             base.Awake();
             onReturnButtonClickDefault = ShopMenuSceneController.Load;
+        }
+
+        public void OnClickUnder16Button()
+        {
+            LoadPowerShop(1);
+        }
+
+        public void OnClickUnder20Button()
+        {
+            LoadPowerShop(2);
+        }
+
+        public void OnClickAdultButton()
+        {
+            LoadPowerShop(3);
+        }
+
+        private void LoadPowerShop(int age_type)
+        {
+            App.proxy.paymentShopProxy.LoadPowerItems((List<PowerItemVO> vos) => PowerShopSceneController.Load(vos, age_type));
         }
     }
 }

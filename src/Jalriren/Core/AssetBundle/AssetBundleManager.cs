@@ -27,22 +27,26 @@ namespace Jalriren.Core.AssetBundle
 
         public void LoadAssetsAsync(string[] bundleNames, Action<Dictionary<string, UnityEngine.Object>> onLoaded, bool unloadAfterLoad)
         {
-            StartCoroutine(Load(bundleNames, onLoaded));
+            StartCoroutine(Load(bundleNames, onLoaded, unloadAfterLoad));
         }
 
-        private IEnumerator Load(string[] bundleNames, Action<Dictionary<string, UnityEngine.Object>> onLoaded)
+        private IEnumerator Load(string[] bundleNames, Action<Dictionary<string, UnityEngine.Object>> onLoaded, bool unloadAfterLoad)
         {
-            yield return null;
             var assets = new Dictionary<string, UnityEngine.Object>();
             foreach (var bundleName in bundleNames)
             {
                 UnityEngine.Object asset;
-                if (!_loaded.TryGetValue(bundleName, out asset) || asset == null)
+                if (!_loaded.TryGetValue(bundleName, out asset))
                 {
-                    var go = new GameObject(bundleName);
-                    go.SetActive(false);
-                    go.transform.SetParent(transform, false);
-                    asset = _loaded[bundleName] = go;
+                    var bundleRequest = UnityEngine.AssetBundle.LoadFromFileAsync(bundleName);
+                    yield return bundleRequest;
+                    var assetRequest = bundleRequest.assetBundle.LoadAssetAsync(bundleName);
+                    yield return assetRequest;
+                    asset = _loaded[bundleName] = assetRequest.asset;
+                    if (unloadAfterLoad)
+                    {
+                        bundleRequest.assetBundle.Unload(false);
+                    }
                 }
                 assets[bundleName] = asset;
             }
