@@ -111,6 +111,7 @@ namespace Example
             story.FindDeep("backgroundPanelGO", true).AddComponent<Image>();
             Child<Text>(story.FindDeep("skipButtonGO", true).AddComponent<Button>().gameObject, "Text").text = "スキップ";
             story.SetActive(false);
+            Child(Child(app, "Background"), "SchoolBackground");
             Child<WindowManager>(app, "WindowManager");
             app.AddComponent<App>();
             app.SetActive(true);

@@ -54,7 +54,7 @@ namespace GameServer
                 return new JsonObject
                 {
                     ["story"] = quest["complete_story"]?.DeepClone(),
-                    ["result"] = new JsonObject { ["exp"] = quest["reward_exp"]?.DeepClone() },
+                    ["result"] = new JsonObject { ["exp"] = (int?)quest["reward_exp"] ?? 0 },
                     ["player"] = player.DeepClone()
                 };
             });

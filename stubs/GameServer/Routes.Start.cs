@@ -12,7 +12,8 @@ namespace GameServer
                 ["game_info"] = state["game_info"].DeepClone(),
                 ["job_image_masters"] = state["job_image_masters"].DeepClone(),
                 ["payment_campaigns"] = state["payment_campaigns"].DeepClone(),
-                ["soul_item_masters"] = state["soul_item_masters"].DeepClone()
+                ["soul_item_masters"] = state["soul_item_masters"].DeepClone(),
+                ["active_abilities"] = state["active_abilities"].DeepClone()
             });
             Route("/api/player", r => new JsonObject
             {

@@ -35,7 +35,7 @@ namespace Jalriren.Tests
             var character = Object.FindObjectOfType<NVCharChip3d>();
             var clip = Object.FindObjectOfType<ShikihimeMovieClip>();
             character.SetAIState(NVCharChip3d.AIState.Stay);
-            foreach (var (yaw, label, reverse) in new[] { (10f, "stay_b", true), (90f, "stay_f", true), (180f, "stay_f", false), (270f, "stay_b", false), (330f, "stay_b", true) })
+            foreach (var (yaw, label, reverse) in new[] { (330f, "stay_b", true), (10f, "stay_b", true), (90f, "stay_f", true), (180f, "stay_f", false), (270f, "stay_b", false) })
             {
                 character.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
                 EngineLoop.RunFrame();

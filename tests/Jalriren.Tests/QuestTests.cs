@@ -105,7 +105,7 @@ namespace Jalriren.Tests
             Tap("closeButton", "魂の修練");
             Assert.Equal(0, (int)Quest(101)["status"]);
 
-            var power = App.core.playerVO.power;
+            var power = (int)Host.server.state["player"]["power"];
             Tap("魂の修練", "achievedStamp");
             Assert.Contains("rewardSoul \"剣の魂x 2\"", Host.Show());
             Assert.Contains("repeatIconGO", Host.Show());

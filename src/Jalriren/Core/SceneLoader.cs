@@ -36,6 +36,8 @@ namespace Jalriren.Core
 
         public void DisableAllBackground()
         {
+            foreach (Transform background in App.Instance.FindDeep("Background", true).transform)
+                background.gameObject.SetActive(false);
         }
     }
 }

@@ -2,5 +2,6 @@ namespace Jalriren.VO
 {
     public class ActiveAbilityMasterVO
     {
+        public int code;
     }
 }

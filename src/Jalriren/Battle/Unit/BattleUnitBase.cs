@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Jalriren.Battle.BattleInfo;
 using Jalriren.VO;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Jalriren.Battle.Unit
 {
@@ -32,6 +33,7 @@ namespace Jalriren.Battle.Unit
         public virtual void SyncUnit(BattleInfo.Unit a_info, bool a_full)
         {
             unitInfo = a_info;
+            GetComponent<Text>().text = "HP " + a_info.real_hp;
         }
 
         public void BuffCheck()

@@ -3,6 +3,7 @@ using Jalriren.Battle.BattleInfo;
 using Jalriren.Core;
 using Jalriren.VO;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Jalriren.Battle.Unit
 {
@@ -14,7 +15,8 @@ namespace Jalriren.Battle.Unit
 
         public List<PlayerBattleUnit> playerBattleUnitList = new List<PlayerBattleUnit>();
         public List<EnemyBattleUnit> enemyBattleUnitList = new List<EnemyBattleUnit>();
-        public EnemyBattleUnit bossUnit;
+        public EnemyBattleUnit bossUnit { get; private set; }
+        public GameObject enemyUnitPrefab;
         private bool _created;
 
         public void ClearUnit()
@@ -33,7 +35,7 @@ namespace Jalriren.Battle.Unit
             CreatePlayerUnits();
             foreach (EnemyUnitVO vo in App.core.currentBattleVO.enemy_unit_vos)
             {
-                enemyBattleUnitList.Add(Create<EnemyBattleUnit>(vo.battle_index, vo));
+                enemyBattleUnitList.Add(Setup(Instantiate(enemyUnitPrefab).GetComponent<EnemyBattleUnit>(), vo.battle_index, vo));
             }
             _created = true;
         }
@@ -54,7 +56,9 @@ namespace Jalriren.Battle.Unit
                     {
                         continue;
                     }
-                    PlayerBattleUnit unit = own ? Create<OwnBattleUnit>(battleIndex, party.unit_vos[i]) : Create<PlayerBattleUnit>(battleIndex, party.unit_vos[i]);
+                    GameObject go = new GameObject();
+                    go.AddComponent<Text>();
+                    PlayerBattleUnit unit = Setup(own ? go.AddComponent<OwnBattleUnit>() : go.AddComponent<PlayerBattleUnit>(), battleIndex, party.unit_vos[i]);
                     unit.playerId = party.player_id;
                     unit.SyncUnit(party.units[i], true);
                     playerBattleUnitList.Add(unit);
@@ -62,11 +66,10 @@ namespace Jalriren.Battle.Unit
             }
         }
 
-        private T Create<T>(int a_battleIndex, UnitVOBase a_vo) where T : BattleUnitBase
+        private T Setup<T>(T unit, int a_battleIndex, UnitVOBase a_vo) where T : BattleUnitBase
         {
-            GameObject go = new GameObject(a_vo.name);
-            go.transform.SetParent(transform, false);
-            T unit = go.AddComponent<T>();
+            unit.name = a_vo.name;
+            unit.transform.SetParent(transform, false);
             unit.battleIndex = a_battleIndex;
             unit.unitVOBase = a_vo;
             return unit;

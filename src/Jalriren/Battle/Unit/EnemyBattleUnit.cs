@@ -1,5 +1,7 @@
 using Jalriren.Battle.BattleInfo;
+using Jalriren.Core;
 using Jalriren.VO;
+using UnityEngine.UI;
 
 namespace Jalriren.Battle.Unit
 {
@@ -48,6 +50,14 @@ namespace Jalriren.Battle.Unit
         public void TargetButtonUpdate()
         {
             SetTargetButtonDisable(!enemyUnitVO.alive);
+            Button button = GetComponentInChildren<Button>(true);
+            button.interactable = !targetButtonDisabled && !App.proxy.fayeProxy.battle.setAutoTargetReq;
+            button.GetComponentInChildren<Text>().text = (targetButtonSelected ? "▶" : "") + unitVOBase.name;
+        }
+
+        public void OnClickTargetButton()
+        {
+            App.proxy.fayeProxy.battle.SetAutoTarget(enemyUnitVO);
         }
 
         public void StancePrepare(StancePrepareInfo a_info)
