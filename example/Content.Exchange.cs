@@ -35,7 +35,7 @@ namespace Example
                     }
                 }
                 var overLimit = c.transform.Find("overCarryLimitTextGO").gameObject;
-                Child<Text>(overLimit, "Text").text = "所持上限を超えるため交換できません";
+                Child<Text>(overLimit, "Text").text = "所持上限を超えます";
                 overLimit.SetActive(false);
             });
         }

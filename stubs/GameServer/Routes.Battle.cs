@@ -12,7 +12,9 @@ namespace GameServer
         {
             Route("/api/battle/start", r =>
             {
+                int id = ((int?)state["battle"]?["id"] ?? 0) + 1;
                 JsonNode b = state["battle"] = state["battles"][r["type"]].DeepClone();
+                b["id"] = id;
                 b["step"] = 0;
                 b["synced"] = false;
                 b["queue"] = new JsonArray();
@@ -23,7 +25,7 @@ namespace GameServer
                     ["enemy_unit_vos"] = b["enemies"].DeepClone(),
                     ["item_vos"] = state["items"].DeepClone()
                 };
-                foreach (string key in new[] { "owner_id", "bgm_path", "field_name", "effect_paths", "started" })
+                foreach (string key in new[] { "id", "owner_id", "bgm_path", "field_name", "effect_paths", "started" })
                 {
                     vo[key] = b[key].DeepClone();
                 }
@@ -97,6 +99,10 @@ namespace GameServer
             Route("/api/battle/poll", r =>
             {
                 JsonNode b = state["battle"];
+                if (r.Int("battle_id") != (int)b["id"])
+                {
+                    return new JsonObject { ["messages"] = new JsonArray() };
+                }
                 JsonArray timeline = b["timeline"].AsArray();
                 int step = (int)b["step"];
                 if ((bool)b["started"] && (bool)b["synced"] && step <= timeline.Count + 1)
@@ -138,7 +144,7 @@ namespace GameServer
         private JsonObject BattleResult()
         {
             bool won = state["battle"]["enemies"].AsArray().All(e => (int)e["real_hp"] <= 0);
-            return new JsonObject { ["battle_result"] = won ? 1 : 2, ["goto_home"] = false };
+            return new JsonObject { ["battle_result"] = won ? 1 : 2 };
         }
 
         private void BattleApply(JsonNode node)

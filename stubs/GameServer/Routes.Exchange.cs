@@ -26,9 +26,9 @@ namespace GameServer
                 var codes = offer["require_item_codes"].AsArray();
                 for (var i = 0; i < codes.Count; i++)
                 {
-                    ExchangeAddItem((int)codes[i], -count * (int)master["require_count" + (i + 1)]);
+                    ExchangeNum((int)codes[i], -count * (int)master["require_count" + (i + 1)]);
                 }
-                ExchangeAddItem((int)offer["reward_item_code"], count * (int)master["reward_item_count"]);
+                ExchangeNum((int)offer["reward_item_code"], count * (int)master["reward_item_count"]);
                 offer["exchanged"] = (int)offer["exchanged"] + count;
                 return new JsonObject { ["reward_item_count"] = count * (int)master["reward_item_count"] };
             });
@@ -41,21 +41,21 @@ namespace GameServer
             var vo = new JsonObject
             {
                 ["exchangeItemMasterVO"] = offer["exchangeItemMasterVO"].DeepClone(),
-                ["exchange_reward_item_name"] = reward["name"].DeepClone(),
-                ["exchange_reward_item_icon_path"] = reward["icon_path"].DeepClone(),
-                ["exchange_reward_item_rarity"] = reward["rarity"].DeepClone(),
                 ["has_reward_item_num"] = reward["num"].DeepClone(),
                 ["reward_item_limit_quantity"] = reward["limit_quantity"].DeepClone(),
                 ["tradeAvailableNum"] = available,
                 ["exchenge_limit_num"] = offer["exchenge_limit_num"].DeepClone(),
                 ["achived"] = available > 0
             };
-            var codes = offer["require_item_codes"].AsArray();
-            for (var i = 0; i < codes.Count; i++)
+            foreach (var field in new[] { "name", "icon_path", "rarity" })
             {
-                var soul = state["soul_item_masters"].AsArray().First(s => (int)s["code"] == (int)codes[i]);
-                vo["exchange_require_item_icon_path" + (i + 1)] = soul["icon_path"].DeepClone();
-                vo["has_require_item_num" + (i + 1)] = ExchangeNum((int)codes[i]);
+                vo["exchange_reward_item_" + field] = reward[field].DeepClone();
+            }
+            var codes = offer["require_item_codes"].AsArray();
+            for (var i = 1; i <= codes.Count; i++)
+            {
+                vo["exchange_require_item_icon_path" + i] = state["soul_item_masters"].AsArray().First(s => (int)s["code"] == (int)codes[i - 1])["icon_path"].DeepClone();
+                vo["has_require_item_num" + i] = ExchangeNum((int)codes[i - 1]);
             }
             return vo;
         }
@@ -81,17 +81,14 @@ namespace GameServer
             return state["items"].AsArray().FirstOrDefault(item => (int)item["code"] == code);
         }
 
-        private int ExchangeNum(int code)
+        private int ExchangeNum(int code, int add = 0)
         {
             var item = ExchangeOwned(code);
+            if (item != null)
+            {
+                item["num"] = (int)item["num"] + add;
+            }
             return item == null ? 0 : (int)item["num"];
-        }
-
-        private void ExchangeAddItem(int code, int num)
-        {
-            var item = ExchangeOwned(code);
-            item["num"] = (int)item["num"] + num;
-            item["total_num"] = (int)item["num"];
         }
     }
 }

@@ -75,7 +75,7 @@ namespace Jalriren.Tests
         public void LostSoloBattleContinuesForPowerAndIsWon()
         {
             Reset("SOLO")["timeline"].AsArray().RemoveAt(9);
-            var power = App.core.playerVO.power;
+            var power = (int)Host.server.state["player"]["power"];
             Game.Open("SoloBattle");
             Assert.True(Shown("20神力で全員を復活させ"));
             Game.Click("続ける");
@@ -129,9 +129,8 @@ namespace Jalriren.Tests
             Host.server.state["battle"]["closed"] = true;
             App.core.currentRaidBattle.isBattleStarted = true;
             Assert.True(Shown("サーバと切断"));
-            var cmds = Server("cmds").AsArray().Select(c => (string)c).ToList();
-            Assert.Equal(new[] { "sync_player:2001", "sync_player:" }, cmds.Where(c => c.StartsWith("sync_player")));
-            Assert.Equal(4, cmds.Count(c => c == "sync_all:"));
+            Assert.True(Game.Wait(() => Server("cmds").AsArray().Count(c => (string)c == "sync_all:") == 4));
+            Assert.Equal(new[] { "sync_player:2001", "sync_player:" }, Server("cmds").AsArray().Select(c => (string)c).Where(c => c.StartsWith("sync_player")));
             Game.Click("閉じる");
             Assert.True(InScene("School"));
             Assert.Null(Battle);

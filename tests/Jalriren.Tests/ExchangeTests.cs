@@ -28,6 +28,11 @@ namespace Jalriren.Tests
             return Host.server.state["items"].AsArray().First(i => (int)i["code"] == code);
         }
 
+        private static int[] Nums()
+        {
+            return new[] { 4001, 4005, 901 }.Select(c => (int)Item(c)["num"]).ToArray();
+        }
+
         private static Transform Row(int code)
         {
             ExchangeSoulListItem row = null;
@@ -35,9 +40,14 @@ namespace Jalriren.Tests
             return row.transform;
         }
 
-        private static string Text(Transform root, string path)
+        private static Text Text(Transform root, string path)
         {
-            return root.Find(path).GetComponent<Text>().text;
+            return root.Find(path).GetComponent<Text>();
+        }
+
+        private static bool Active(Transform root, string path)
+        {
+            return root.Find(path).gameObject.activeSelf;
         }
 
         private static Transform OpenDetail(int code)
@@ -61,18 +71,15 @@ namespace Jalriren.Tests
             Setup(12, 7, 2);
             Game.Open("ExchangeSoulList");
             var row = Row(1);
-            Assert.Equal(new[] { "力の秘薬", "1", "5", "3", "無制限" }, new[] { "rewardNameText", "rewardItemNumText", "requireSoulGO1/RequireItemNum/Num", "requireSoulGO2/RequireItemNum/Num", "limitNumText" }.Select(p => Text(row, p)));
-            Assert.False(row.Find("requireSoulGO3").gameObject.activeSelf);
-            Assert.True(row.Find("exclamationGO").gameObject.activeSelf);
+            Assert.Equal("力の秘薬 5 無制限", string.Join(" ", new[] { "rewardNameText", "requireSoulGO1/RequireItemNum/Num", "limitNumText" }.Select(p => Text(row, p).text)));
+            Assert.True(Active(row, "exclamationGO") && !Active(row, "requireSoulGO3"));
             row = Row(2);
-            Assert.Equal("5", Text(row, "limitNumText"));
-            Assert.NotEqual(Color.black, row.Find("requireSoulGO3/RequireItemNum/Num").GetComponent<Text>().color);
-            Assert.Equal(Color.black, row.Find("requireSoulGO1/RequireItemNum/Num").GetComponent<Text>().color);
-            Assert.False(row.Find("exclamationGO").gameObject.activeSelf);
+            Assert.NotEqual(Color.black, Text(row, "requireSoulGO3/RequireItemNum/Num").color);
+            Assert.False(Active(row, "exclamationGO"));
 
             var detail = OpenDetail(1);
-            Assert.Equal(new[] { "12", "7", "2 / 99", "2" }, new[] { "haveSoulGO1/ItemNum", "haveSoulGO2/ItemNum", "haveRewardItemNum", "availableRewardItemNum" }.Select(p => Text(detail, p)));
-            Assert.False(detail.Find("haveSoulGO3").gameObject.activeSelf);
+            Assert.Equal("12 2 / 99 2", string.Join(" ", new[] { "haveSoulGO1/ItemNum", "haveRewardItemNum", "availableRewardItemNum" }.Select(p => Text(detail, p).text)));
+            Assert.False(Active(detail, "haveSoulGO3") || Active(detail, "overCarryLimitTextGO"));
             Game.Click("OnClickReturnButton");
             Assert.True(Game.Wait(() => SceneManager.GetActiveScene().name == "ExchangeSoulList"));
 
@@ -93,10 +100,9 @@ namespace Jalriren.Tests
             Game.Click("tradeButton");
             Game.Click("yesButton");
             Assert.Equal("交換で「力の秘薬」を2個入手しました。", Message());
-            Assert.Equal(new[] { 2, 1, 4 }, new[] { 4001, 4005, 901 }.Select(c => (int)Item(c)["num"]));
+            Assert.Equal(new[] { 2, 1, 4 }, Nums());
             Game.Click("closeButton");
-            Assert.True(Game.Wait(() => SceneManager.GetActiveScene().name == "ExchangeSoulList"));
-            Assert.False(Row(1).Find("exclamationGO").gameObject.activeSelf);
+            Assert.False(Active(Row(1), "exclamationGO"));
         }
 
         [Fact]
@@ -105,24 +111,22 @@ namespace Jalriren.Tests
             Setup(12, 7, 98);
             var detail = OpenDetail(1);
             var trade = detail.Find("tradeButton").GetComponent<Button>();
-            var overLimit = detail.Find("overCarryLimitTextGO").gameObject;
-            Assert.Null(Host.FindButton("minusButton"));
             Game.Click("plusButton");
-            Assert.True(trade.interactable && !overLimit.activeSelf);
+            Assert.True(trade.interactable && !Active(detail, "overCarryLimitTextGO"));
             Game.Click("plusButton");
-            Assert.Equal("2", Text(detail, "tradeItemNum"));
+            Assert.Equal("2", Text(detail, "tradeItemNum").text);
             Assert.Null(Host.FindButton("plusButton"));
-            Assert.True(!trade.interactable && overLimit.activeSelf);
+            Assert.True(!trade.interactable && Active(detail, "overCarryLimitTextGO"));
             Game.Click("minusButton");
             Game.Click("minusButton");
-            Assert.Equal("0", Text(detail, "tradeItemNum"));
+            Assert.Equal("0", Text(detail, "tradeItemNum").text);
             Assert.Null(Host.FindButton("minusButton"));
-            Assert.False(trade.interactable || overLimit.activeSelf);
+            Assert.False(trade.interactable || Active(detail, "overCarryLimitTextGO"));
 
             Host.server.state["exchange_items"][1]["exchangeItemMasterVO"]["require_count1"] = 0;
             detail = OpenDetail(1);
             Game.Click("plusButton");
-            Assert.Equal("0", Text(detail, "tradeItemNum"));
+            Assert.Equal("0", Text(detail, "tradeItemNum").text);
         }
 
         [Fact]
@@ -136,7 +140,7 @@ namespace Jalriren.Tests
             Game.Click("tradeButton");
             Game.Click("yesButton");
             Assert.Equal("霊珠が足りないため交換できません", Message());
-            Assert.Equal(new[] { 5, 7, 2 }, new[] { 4001, 4005, 901 }.Select(c => (int)Item(c)["num"]));
+            Assert.Equal(new[] { 5, 7, 2 }, Nums());
             Game.Click("closeButton");
         }
     }

@@ -43,19 +43,20 @@ namespace Jalriren.Proxy
 
         private IEnumerator Poll(BaseBattle a_battle)
         {
+            WWWForm form = new WWWForm();
+            form.AddField("battle_id", App.core.currentBattleVO.id);
             while (battle == a_battle)
             {
-                yield return new WaitForSeconds(POLL_SEC);
-                WWW www = new WWW(ServerConfig.Instance.apiHost + "/battle/poll", new WWWForm());
+                WWW www = new WWW(ServerConfig.Instance.apiHost + "/battle/poll", form);
                 yield return www;
-                if (battle != a_battle || www.error != null)
+                if (battle == a_battle && www.error == null)
                 {
-                    continue;
+                    foreach (JsonData message in JsonMapper.ToObject(www.text)["messages"])
+                    {
+                        Dispatch(a_battle, (string)message["type"], message["body"]);
+                    }
                 }
-                foreach (JsonData message in JsonMapper.ToObject(www.text)["messages"])
-                {
-                    Dispatch(a_battle, (string)message["type"], message["body"]);
-                }
+                yield return new WaitForSeconds(POLL_SEC);
             }
         }
 

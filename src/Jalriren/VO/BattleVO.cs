@@ -11,6 +11,7 @@ namespace Jalriren.VO
             RAID
         }
 
+        public int id;
         public BattleType battleType;
         public BattleResultVO battleResultVO;
         public int owner_id;
