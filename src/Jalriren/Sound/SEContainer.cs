@@ -1,3 +1,4 @@
+using Jalriren.Core;
 using UnityEngine;
 
 namespace Jalriren.Sound
@@ -9,6 +10,7 @@ namespace Jalriren.Sound
         public void PlaySE()
         {
             playCount++;
+            SoundManager.Instance.sePlayer.Play(name);
         }
     }
 }
