@@ -98,20 +98,9 @@ namespace Jalriren.Tests
         public void ActiveAbilityMasterFoundOrNull()
         {
             Game.Start();
-            var info = App.core.gameInfoVO;
-            var saved = info.active_abilities;
-            var master = new ActiveAbilityMasterVO();
-            info.active_abilities = new Dictionary<int, ActiveAbilityMasterVO> { { 5, master } };
-            try
-            {
-                Assert.Same(master, new ItemVO { active_ability_code = 5 }.GetActiveAbilityMasterVO());
-                Assert.Null(new ItemVO { active_ability_code = 6 }.GetActiveAbilityMasterVO());
-                Assert.Null(((ItemVO)null).GetActiveAbilityMasterVO());
-            }
-            finally
-            {
-                info.active_abilities = saved;
-            }
+            Assert.Equal(2, new ItemVO { active_ability_code = 2 }.GetActiveAbilityMasterVO().code);
+            Assert.Null(new ItemVO { active_ability_code = 6 }.GetActiveAbilityMasterVO());
+            Assert.Null(((ItemVO)null).GetActiveAbilityMasterVO());
         }
 
         [Fact]
