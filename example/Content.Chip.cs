@@ -12,7 +12,7 @@ namespace Example
     {
         private static void RegisterChip()
         {
-            Prefab<NVCharChip2d>("Chip/NVCharChip2d", chip => Child<ShikihimeMovieClip>(chip.gameObject, "MovieClip"));
+            Prefab<NVCharChip2d>("Chip/NVCharChip2d", chip => Child<ShikihimeMovieClip>(chip.gameObject, "MovieClip").gameObject.AddComponent<ClipLabel>());
             Prefab<Text>("List/ScrollItem");
             ScrollScene<SimpleScrollViewSceneController>("SimpleScrollView");
             Scene<SceneControllerBase>("CharChip", c =>
@@ -26,6 +26,15 @@ namespace Example
                 character.baseHeight = -200f;
                 character.unitVO = App.core.unitVOs[0];
             });
+        }
+
+        private class ClipLabel : Text
+        {
+            private void Update()
+            {
+                var clip = GetComponent<ShikihimeMovieClip>();
+                text = clip.currentLabel + (clip.reverse ? " reverse" : "");
+            }
         }
 
         public static void ScrollScene<T>(string name) where T : SimpleScrollViewSceneController

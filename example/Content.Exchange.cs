@@ -14,6 +14,8 @@ namespace Example
         {
             Prefab<ExchangeSoulListItem>("School/ExchangeSoulListItem", item =>
             {
+                Object.DestroyImmediate(item.transform.Find("button").gameObject);
+                Set(item, "_button", item.GetComponent<Button>());
                 for (var i = 1; i <= 3; i++)
                 {
                     var slot = item.transform.Find("requireSoulGO" + i).gameObject;

@@ -46,6 +46,10 @@ namespace Example
         private static void QuestInfo(QuestInfoSceneController c)
         {
             c.FindDeep("achievedStamp", false).SetActive(false);
+            foreach (var n in new[] { "requireNum", "requireItemUnit" })
+            {
+                c.FindDeep(n, false).transform.SetParent(c.FindDeep("requireNumGO", false).transform, false);
+            }
             c.FindDeep("decideButton", false).GetComponentInChildren<Text>().text = "報酬を受け取る";
             typeof(QuestInfoSceneController).GetField("_textListItemPrefab", BindingFlags.Instance | BindingFlags.NonPublic)
                 .SetValue(c, Resources.Load<GameObject>("School/QuestTargetItem"));

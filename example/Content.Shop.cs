@@ -15,6 +15,10 @@ namespace Example
             {
                 d.yesButton.GetComponentInChildren<Text>().text = "はい";
                 d.noButton.GetComponentInChildren<Text>().text = "いいえ";
+                foreach (var t in new[] { d.numGroupTitle, d.currentHaveNum, d.currentMaxNum, d.expandHaveNum, d.expandMaxNum })
+                {
+                    t.transform.SetParent(d.numGroupGO.transform, false);
+                }
             });
             Prefab<PowerListItem>("ShopMenu/PowerListItem", i =>
             {

@@ -112,7 +112,6 @@ namespace Example
             Child<Text>(story.FindDeep("skipButtonGO", true).AddComponent<Button>().gameObject, "Text").text = "スキップ";
             story.SetActive(false);
             Child(Child(app, "Background"), "SchoolBackground");
-            Child<WindowManager>(app, "WindowManager");
             app.AddComponent<App>();
             app.SetActive(true);
         }

@@ -13,6 +13,10 @@ namespace GameServer
             {
                 JsonNode info = state["game_info"];
                 int code = r.Int("shop_code");
+                if (r.Int("num") < 1 || r.Int("payment_type") != 3)
+                {
+                    throw new ServerError("この商品は購入できません。");
+                }
                 string key = code == (int)info["increase_unit_max_num_shop_code"] ? "unit" : code == (int)info["increase_friend_max_num_shop_code"] ? "friend" : throw new ServerError("この商品は購入できません。");
                 JsonNode player = SpendPower(80 * r.Int("num"));
                 player[key + "_max_num"] = (int)player[key + "_max_num"] + (int)info["increase_" + key + "_max_num_by_item"] * r.Int("num");

@@ -33,25 +33,25 @@ public class Go : MonoBehaviour
 
 public class GoTweenConfig
 {
-    internal readonly List<(string name, float endValue, bool isRelative)> props = new List<(string, float, bool)>();
-    internal Action<AbstractGoTween> initHandler;
-    internal Action<AbstractGoTween> completeHandler;
+    internal readonly List<(string name, float endValue, bool isRelative)> _props = new List<(string, float, bool)>();
+    internal Action<AbstractGoTween> _initHandler;
+    internal Action<AbstractGoTween> _completeHandler;
 
     public GoTweenConfig floatProp(string propName, float endValue, bool isRelative = false)
     {
-        props.Add((propName, endValue, isRelative));
+        _props.Add((propName, endValue, isRelative));
         return this;
     }
 
     public GoTweenConfig onInit(Action<AbstractGoTween> onInit)
     {
-        initHandler = onInit;
+        _initHandler = onInit;
         return this;
     }
 
     public GoTweenConfig onComplete(Action<AbstractGoTween> onComplete)
     {
-        completeHandler = onComplete;
+        _completeHandler = onComplete;
         return this;
     }
 }
@@ -79,20 +79,20 @@ public class GoTween : AbstractGoTween
     {
         if (_startValues == null)
         {
-            _config.initHandler?.Invoke(this);
-            _startValues = _config.props.ConvertAll(p => GetValue(p.name)).ToArray();
+            _config._initHandler?.Invoke(this);
+            _startValues = _config._props.ConvertAll(p => GetValue(p.name)).ToArray();
         }
         _elapsed = Math.Min(_elapsed + deltaTime, _duration);
         float t = _duration > 0f ? _elapsed / _duration : 1f;
         for (int i = 0; i < _startValues.Length; i++)
         {
-            var prop = _config.props[i];
+            var prop = _config._props[i];
             float end = prop.isRelative ? _startValues[i] + prop.endValue : prop.endValue;
             SetValue(prop.name, _startValues[i] + (end - _startValues[i]) * t);
         }
         if (_elapsed < _duration)
             return false;
-        _config.completeHandler?.Invoke(this);
+        _config._completeHandler?.Invoke(this);
         return true;
     }
 

@@ -115,7 +115,6 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1, 1, 1); } }
         public static Color black { get { return new Color(0, 0, 0); } }
-        public static Color red { get { return new Color(1, 0, 0); } }
         public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
         public static bool operator ==(Color x, Color y)
@@ -156,26 +155,6 @@ namespace UnityEngine
         public static float Cos(float f)
         {
             return (float)Math.Cos(f);
-        }
-
-        public static float Abs(float f)
-        {
-            return Math.Abs(f);
-        }
-
-        public static float Clamp(float value, float min, float max)
-        {
-            return Math.Min(Math.Max(value, min), max);
-        }
-
-        public static int Clamp(int value, int min, int max)
-        {
-            return Math.Min(Math.Max(value, min), max);
-        }
-
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp(t, 0f, 1f);
         }
     }
 }

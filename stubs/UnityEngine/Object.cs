@@ -146,11 +146,6 @@ namespace UnityEngine
         {
             return _gameObject.GetComponentsInChildren<T>(includeInactive);
         }
-
-        public T GetComponentInParent<T>()
-        {
-            return _gameObject.GetComponentInParent<T>();
-        }
     }
 
     public class Behaviour : Component
@@ -158,7 +153,6 @@ namespace UnityEngine
         [SerializeField] private bool _enabled = true;
 
         public bool enabled { get { return _enabled; } set { _enabled = value; } }
-        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -169,14 +163,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return EngineLoop.StartCoroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine._done = true;
-            }
         }
 
         public void StopAllCoroutines()
@@ -284,19 +270,6 @@ namespace UnityEngine
             {
                 Collect(child.gameObject, includeInactive, found);
             }
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = _transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return default(T);
         }
     }
 

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -11,12 +10,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        private static readonly Stopwatch _clock = Stopwatch.StartNew();
-
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup { get { return (float)_clock.Elapsed.TotalSeconds; } }
+        public static float realtimeSinceStartup { get { return time; } }
     }
 
     public interface ILogger
@@ -245,7 +242,6 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             _request = Task.Run(() => Send(url, form));
         }
 
@@ -264,7 +260,6 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return _request.IsCompleted; } }
         public string text { get { return _request.Result.Key; } }
         public string error { get { return _request.Result.Value; } }

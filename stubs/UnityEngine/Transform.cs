@@ -29,11 +29,6 @@ namespace UnityEngine
             set { _localPosition = _parent == null ? value : value - _parent.position; }
         }
 
-        public Quaternion rotation
-        {
-            get { return _parent == null ? _localRotation : Quaternion.Euler(_parent.rotation.eulerAngles + _localRotation.eulerAngles); }
-        }
-
         public int childCount { get { return _children.Count; } }
 
         public Transform GetChild(int index)
@@ -65,15 +60,6 @@ namespace UnityEngine
             EngineLoop.AwakeTree(gameObject);
         }
 
-        public void SetAsLastSibling()
-        {
-            if (_parent != null)
-            {
-                _parent._children.Remove(this);
-                _parent._children.Add(this);
-            }
-        }
-
         public Transform Find(string path)
         {
             var t = this;
@@ -97,9 +83,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         [SerializeField] private Vector2 _anchoredPosition;
-        [SerializeField] private Vector2 _sizeDelta;
 
         public Vector2 anchoredPosition { get { return _anchoredPosition; } set { _anchoredPosition = value; } }
-        public Vector2 sizeDelta { get { return _sizeDelta; } set { _sizeDelta = value; } }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for Unity's UI (UnityEngine.UI) and events (UnityEngine.Events): state only, nothing is drawn.
+// UnityEvent.AddPersistentListener is stand-in only: a call wired in the Inspector, kept by Instantiate.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -6,8 +7,6 @@ using System.Reflection;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
@@ -29,7 +28,6 @@ namespace UnityEngine.Events
             _listeners.Clear();
         }
 
-        // Stand-in only: a call wired in the Inspector, kept by Instantiate with its target mapped into the clone.
         public void AddPersistentListener(Object target, string methodName)
         {
             _persistent.Add(new KeyValuePair<Object, string>(target, methodName));

@@ -63,6 +63,8 @@ namespace Jalriren.Tests
             Game.Open("SoloBattle");
             Assert.True(Shown("▶大妖"));
             Assert.Contains("霧の森", Host.Show());
+            Assert.Equal(1, App.core.currentBattleVO.NumPartys());
+            Assert.True(Shown("大妖  HP 120"));
             Assert.True(Shown("大妖がひるんだ！"));
             Assert.True(InScene("SoloBattleRegionList"));
             Assert.Equal(1, App.core.currentBattleVO.battleResultVO.battle_result);
@@ -79,6 +81,7 @@ namespace Jalriren.Tests
             Game.Open("SoloBattle");
             Assert.True(Shown("20神力で全員を復活させ"));
             Game.Click("続ける");
+            Assert.True(Shown("狐火 \"HP 100\""));
             Assert.True(InScene("SoloBattleRegionList"));
             Assert.Equal(1, App.core.currentBattleVO.battleResultVO.battle_result);
             Assert.Equal(power - 20, App.core.playerVO.power);
@@ -92,6 +95,7 @@ namespace Jalriren.Tests
             Game.Open("RaidBattle");
             Assert.True(Shown("大百足・真  HP 800"));
             Assert.True(Shown("敗北"));
+            App.core.currentBattleVO.battleResultVO = null;
             Assert.True(InScene("School"));
             Assert.True(SavableSingleton<SaveData>.Instance.loseFlg);
             Assert.Equal(2, App.core.currentBattleVO.battleResultVO.battle_result);
@@ -107,6 +111,8 @@ namespace Jalriren.Tests
             Battle.MutateEnemy(new List<Unit> { U(2, 21, -1, 0), U(2, 23, 0, 800) });
             Assert.Equal("大百足・真", units.bossUnit.name);
             Assert.False(units.GetUnitEnemy(21).gameObject.activeSelf);
+            Battle.MpHot(new HotDotInfo { targets = new List<Unit> { new Unit { unit_type = 1, battle_index = 1, real_mp = 30 } } });
+            Assert.Equal((120, 30), (units.GetUnitPlayer(1).unitInfo.real_hp, units.GetUnitPlayer(1).unitInfo.real_mp));
 
             var items = new List<Item> { new Item { code = 101, left_msec = 2500, num = 4 }, new Item { code = 901, num = 1, unit_id = 2 } };
             Battle.Action(new ActionInfo { actor = U(1, 1, 0, 120), items = items, targets = new List<Unit>() }, false);

@@ -53,7 +53,7 @@ namespace Jalriren.Tests
         private static Transform OpenDetail(int code)
         {
             Game.Open("ExchangeSoulList");
-            Row(code).Find("button").GetComponent<Button>().onClick.Invoke();
+            Row(code).GetComponent<Button>().onClick.Invoke();
             Assert.True(Game.Wait(() => SceneManager.GetActiveScene().name == "ExchangeSoulDetail"));
             EngineLoop.RunFor(0.2f);
             return Object.FindObjectOfType<SceneControllerBase>().transform;

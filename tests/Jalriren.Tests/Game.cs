@@ -7,7 +7,6 @@ using Xunit;
 
 namespace Jalriren.Tests
 {
-    // App and the engine are static: one stand-in server and one App for the whole run.
     public static class Game
     {
         private static bool _started;

@@ -54,6 +54,8 @@ namespace Jalriren.Tests
         public void EventListSortsRowsCountsWaitingQuestsAndOpensInfoAndRegionList()
         {
             Reset();
+            Quest(902)["status"] = 0;
+            Quest(902)["sort_order"] = 0;
             Game.Open("EventQuest");
             Assert.True(Shown("eventItemNum \"3\""));
             var screen = Host.Show();
@@ -166,8 +168,8 @@ namespace Jalriren.Tests
             Assert.True(Game.Wait(() => StoryManager.Instance.gameObject.activeSelf));
             Assert.Equal(6, (int)item["num"]);
             Assert.Equal(exp + 120, (int)Host.server.state["player"]["exp"]);
-            Game.Click("skipButtonGO");
-            Game.Click("yesButton");
+            Tap("nextButton", "これで冬を越せそうです。");
+            Game.Click("nextButton");
             Assert.True(InScene("Quest"));
 
             Quest(903)["status"] = 2;

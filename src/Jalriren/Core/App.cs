@@ -26,6 +26,8 @@ namespace Jalriren.Core
             webView = new WebViewManager();
             metaps = new Metaps();
             itemIconManager = new ItemIconManager();
+            SoundManager.Instance = new SoundManager();
+            new GameObject("WindowManager", typeof(WindowManager)).transform.SetParent(transform, false);
         }
 
         void Start()

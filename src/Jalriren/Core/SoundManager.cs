@@ -4,7 +4,7 @@ namespace Jalriren.Core
 {
     public class SoundManager
     {
-        public static readonly SoundManager Instance = new SoundManager();
+        public static SoundManager Instance;
 
         public BGMPlayer bgmPlayer = new BGMPlayer();
         public SEPlayer sePlayer = new SEPlayer();

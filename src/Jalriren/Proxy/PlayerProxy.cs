@@ -17,13 +17,13 @@ namespace Jalriren.Proxy
             });
         }
 
-        public void Polling(Action onDone, bool showError)
+        public void Polling(Action onDone, bool flag)
         {
             Post("/player/polling", null, json =>
             {
                 App.core.playerVO = To<PlayerVO>(json["player"]);
                 onDone();
-            }, showError ? null : (Action)(() => { }));
+            });
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Jalriren.VO
         {
             foreach (PlayerDetail player in a_players)
             {
-                if (player != null)
+                if (player != null && player.player_id != 0)
                 {
                     FromBattleServerPlayer(player);
                 }

@@ -8,6 +8,7 @@ namespace Jalriren.Battle.BattleInfo
         public int battle_index;
         public int pos;
         public int real_hp;
+        public int real_mp;
     }
 
     public class Buff

@@ -37,6 +37,14 @@ namespace Jalriren.Battle.UI
             slotBattleIndexes.Clear();
         }
 
+        private void Update()
+        {
+            if (FindObjectOfType<BattleUnitManager>().bossUnit)
+            {
+                SyncBoss();
+            }
+        }
+
         public void SyncBoss()
         {
             BattleUnitBase boss = FindObjectOfType<BattleUnitManager>().bossUnit;

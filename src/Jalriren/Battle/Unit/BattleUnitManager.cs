@@ -135,12 +135,12 @@ namespace Jalriren.Battle.Unit
 
         public void HpHot(HotDotInfo a_info)
         {
-            SyncTargets(a_info);
+            SyncTargets(a_info, (u, t) => u.real_hp = t.real_hp);
         }
 
         public void MpHot(HotDotInfo a_info)
         {
-            SyncTargets(a_info);
+            SyncTargets(a_info, (u, t) => u.real_mp = t.real_mp);
         }
 
         public void HpBurst(HpBurstInfo a_info)
@@ -153,14 +153,15 @@ namespace Jalriren.Battle.Unit
             SyncTargets(a_info);
         }
 
-        private void SyncTargets(HotDotInfo a_info)
+        private void SyncTargets(HotDotInfo a_info, System.Action<BattleInfo.Unit, BattleInfo.Unit> a_set = null)
         {
             foreach (BattleInfo.Unit target in a_info.targets)
             {
                 BattleUnitBase unit = GetBattleUnit(target.unit_type, target.battle_index);
                 if (unit != null)
                 {
-                    unit.SyncUnit(target, false);
+                    a_set?.Invoke(unit.unitInfo, target);
+                    unit.SyncUnit(a_set == null ? target : unit.unitInfo, false);
                 }
             }
         }
