@@ -36,7 +36,7 @@ namespace GameServer
 
         private JsonNode ExchangeItemVO(JsonNode offer)
         {
-            var reward = ExchangeOwned((int)offer["reward_item_code"]);
+            var reward = OwnedItem((int)offer["reward_item_code"]);
             var available = ExchangeAvailable(offer);
             var vo = new JsonObject
             {
@@ -76,14 +76,14 @@ namespace GameServer
             return available;
         }
 
-        private JsonNode ExchangeOwned(int code)
+        private JsonNode OwnedItem(int code)
         {
             return state["items"].AsArray().FirstOrDefault(item => (int)item["code"] == code);
         }
 
         private int ExchangeNum(int code, int add = 0)
         {
-            var item = ExchangeOwned(code);
+            var item = OwnedItem(code);
             if (item != null)
             {
                 item["num"] = (int)item["num"] + add;

@@ -11,7 +11,7 @@ namespace GameServer
             Route("/api/quest/event", r =>
             {
                 var ev = state["event_quest"].DeepClone();
-                var item = QuestItem((int)ev["event_item_code"]);
+                var item = OwnedItem((int)ev["event_item_code"]);
                 ev["event_item_vo"] = item.DeepClone();
                 ev["event_item_num"] = item["num"].DeepClone();
                 ev["quest_list"] = QuestList((int)ev["npc_code"]);
@@ -35,7 +35,7 @@ namespace GameServer
                 var quest = QuestFind(r.Int("quest_id"), 2);
                 var rewards = new[] { ("reward_item_code", "reward_item_count"), ("reward_soul_code", "reward_soul_num") }
                     .Where(k => (int?)quest[k.Item2] > 0)
-                    .Select(k => (item: QuestItem((int)quest[k.Item1]), num: (int)quest[k.Item2])).ToList();
+                    .Select(k => (item: OwnedItem((int)quest[k.Item1]), num: (int)quest[k.Item2])).ToList();
                 if (rewards.Any(x => (int)x.item["num"] + x.num > (int)x.item["limit_quantity"]))
                 {
                     throw new ServerError("所持数の上限を超えるため、報酬を受け取れません");
@@ -74,11 +74,6 @@ namespace GameServer
                 throw new ServerError("この試練は現在その操作ができません");
             }
             return quest;
-        }
-
-        private JsonNode QuestItem(int code)
-        {
-            return state["items"].AsArray().First(i => (int)i["code"] == code);
         }
     }
 }

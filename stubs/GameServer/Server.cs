@@ -22,7 +22,6 @@ namespace GameServer
 
     public class Request
     {
-        public string path;
         public NameValueCollection fields;
 
         public string this[string name]
@@ -108,7 +107,7 @@ namespace GameServer
             {
                 try
                 {
-                    Request request = new Request { path = path, fields = HttpUtility.ParseQueryString(req.Url.Query) };
+                    Request request = new Request { fields = HttpUtility.ParseQueryString(req.Url.Query) };
                     if (req.HasEntityBody)
                     {
                         request.fields.Add(HttpUtility.ParseQueryString(new StreamReader(req.InputStream).ReadToEnd()));

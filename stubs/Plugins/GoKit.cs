@@ -1,4 +1,4 @@
-// Stand-in for GoKit (tween library): Go.to tweens float properties or fields by name on the frame loop.
+// Stand-in for GoKit (tween library): Go.to tweens float properties by name on the frame loop.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -33,13 +33,13 @@ public class Go : MonoBehaviour
 
 public class GoTweenConfig
 {
-    internal readonly List<(string name, float endValue, bool isRelative)> _props = new List<(string, float, bool)>();
+    internal readonly List<(string name, float endValue)> _props = new List<(string, float)>();
     internal Action<AbstractGoTween> _initHandler;
     internal Action<AbstractGoTween> _completeHandler;
 
-    public GoTweenConfig floatProp(string propName, float endValue, bool isRelative = false)
+    public GoTweenConfig floatProp(string propName, float endValue)
     {
-        _props.Add((propName, endValue, isRelative));
+        _props.Add((propName, endValue));
         return this;
     }
 
@@ -80,34 +80,18 @@ public class GoTween : AbstractGoTween
         if (_startValues == null)
         {
             _config._initHandler?.Invoke(this);
-            _startValues = _config._props.ConvertAll(p => GetValue(p.name)).ToArray();
+            _startValues = _config._props.ConvertAll(p => (float)_target.GetType().GetProperty(p.name).GetValue(_target)).ToArray();
         }
         _elapsed = Math.Min(_elapsed + deltaTime, _duration);
         float t = _duration > 0f ? _elapsed / _duration : 1f;
         for (int i = 0; i < _startValues.Length; i++)
         {
             var prop = _config._props[i];
-            float end = prop.isRelative ? _startValues[i] + prop.endValue : prop.endValue;
-            SetValue(prop.name, _startValues[i] + (end - _startValues[i]) * t);
+            _target.GetType().GetProperty(prop.name).SetValue(_target, _startValues[i] + (prop.endValue - _startValues[i]) * t);
         }
         if (_elapsed < _duration)
             return false;
         _config._completeHandler?.Invoke(this);
         return true;
-    }
-
-    private float GetValue(string name)
-    {
-        var property = _target.GetType().GetProperty(name);
-        return (float)(property != null ? property.GetValue(_target) : _target.GetType().GetField(name).GetValue(_target));
-    }
-
-    private void SetValue(string name, float value)
-    {
-        var property = _target.GetType().GetProperty(name);
-        if (property != null)
-            property.SetValue(_target, value);
-        else
-            _target.GetType().GetField(name).SetValue(_target, value);
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for UniRx (Reactive Extensions for Unity): Observable.Interval on the frame loop, Subscribe and ReactiveProperty.
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using UnityEngine;
 
 namespace UniRx
@@ -21,34 +21,13 @@ namespace UniRx
         }
     }
 
-    public class ReactiveProperty<T> : IObservable<T>
+    public class ReactiveProperty<T>
     {
-        private T _value;
-        private readonly List<IObserver<T>> _observers = new List<IObserver<T>>();
+        public T Value;
 
         public ReactiveProperty(T initialValue)
         {
-            _value = initialValue;
-        }
-
-        public T Value
-        {
-            get { return _value; }
-            set
-            {
-                if (EqualityComparer<T>.Default.Equals(_value, value))
-                    return;
-                _value = value;
-                foreach (var observer in _observers.ToArray())
-                    observer.OnNext(value);
-            }
-        }
-
-        public IDisposable Subscribe(IObserver<T> observer)
-        {
-            _observers.Add(observer);
-            observer.OnNext(_value);
-            return new ActionDisposable(() => _observers.Remove(observer));
+            Value = initialValue;
         }
     }
 
@@ -76,25 +55,10 @@ namespace UniRx
         }
     }
 
-    internal class ActionDisposable : IDisposable
-    {
-        private Action _dispose;
-
-        public ActionDisposable(Action dispose)
-        {
-            _dispose = dispose;
-        }
-
-        public void Dispose()
-        {
-            _dispose?.Invoke();
-            _dispose = null;
-        }
-    }
-
-    internal class IntervalObservable : IObservable<long>
+    internal class IntervalObservable : IObservable<long>, IDisposable
     {
         private readonly float _period;
+        private GameObject _runner;
 
         public IntervalObservable(float period)
         {
@@ -103,65 +67,28 @@ namespace UniRx
 
         public IDisposable Subscribe(IObserver<long> observer)
         {
-            var ticker = new Ticker(_period, observer);
-            MainThreadDispatcher.Add(ticker);
-            return new ActionDisposable(() => MainThreadDispatcher.Remove(ticker));
+            _runner = new GameObject("Interval");
+            UnityEngine.Object.DontDestroyOnLoad(_runner);
+            _runner.AddComponent<IntervalRunner>().StartCoroutine(Tick(observer));
+            return this;
+        }
+
+        private IEnumerator Tick(IObserver<long> observer)
+        {
+            for (long i = 0; ; i++)
+            {
+                yield return new WaitForSeconds(_period);
+                observer.OnNext(i);
+            }
+        }
+
+        public void Dispose()
+        {
+            UnityEngine.Object.Destroy(_runner);
         }
     }
 
-    internal class Ticker
+    internal class IntervalRunner : MonoBehaviour
     {
-        private readonly float _period;
-        private readonly IObserver<long> _observer;
-        private float _elapsed;
-        private long _count;
-
-        public Ticker(float period, IObserver<long> observer)
-        {
-            _period = period;
-            _observer = observer;
-        }
-
-        public void Advance(float deltaTime)
-        {
-            _elapsed += deltaTime;
-            while (_elapsed >= _period)
-            {
-                _elapsed -= _period;
-                _observer.OnNext(_count++);
-            }
-        }
-    }
-
-    internal class MainThreadDispatcher : MonoBehaviour
-    {
-        private static MainThreadDispatcher _instance;
-        private readonly List<Ticker> _tickers = new List<Ticker>();
-
-        public static void Add(Ticker ticker)
-        {
-            if (_instance == null)
-            {
-                var go = new GameObject("MainThreadDispatcher");
-                DontDestroyOnLoad(go);
-                _instance = go.AddComponent<MainThreadDispatcher>();
-            }
-            _instance._tickers.Add(ticker);
-        }
-
-        public static void Remove(Ticker ticker)
-        {
-            if (_instance != null)
-                _instance._tickers.Remove(ticker);
-        }
-
-        private void Update()
-        {
-            foreach (var ticker in _tickers.ToArray())
-            {
-                if (_tickers.Contains(ticker))
-                    ticker.Advance(Time.deltaTime);
-            }
-        }
     }
 }

@@ -72,15 +72,10 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return Instantiate(original, null, false);
+            return Instantiate(original, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return Instantiate(original, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             var go = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -90,7 +85,7 @@ namespace UnityEngine
             {
                 clone = Cloner.Clone(go, map);
                 clone.name = go.name + "(Clone)";
-                clone.transform.SetParent(parent, worldPositionStays);
+                clone.transform.SetParent(parent, false);
             }
             finally
             {

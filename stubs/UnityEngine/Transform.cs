@@ -31,11 +31,6 @@ namespace UnityEngine
 
         public int childCount { get { return _children.Count; } }
 
-        public Transform GetChild(int index)
-        {
-            return _children[index];
-        }
-
         public void SetParent(Transform newParent)
         {
             SetParent(newParent, true);

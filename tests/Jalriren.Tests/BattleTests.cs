@@ -34,16 +34,6 @@ namespace Jalriren.Tests
             return Host.server.state["battles"][type];
         }
 
-        private static bool Shown(string text)
-        {
-            return Game.Wait(() => Host.Show().Contains(text));
-        }
-
-        private static bool InScene(string name)
-        {
-            return Game.Wait(() => SceneManager.GetActiveScene().name == name);
-        }
-
         private static Unit U(int type, int index, int pos, int hp)
         {
             return new Unit { unit_type = type, battle_index = index, pos = pos, real_hp = hp };
@@ -61,12 +51,12 @@ namespace Jalriren.Tests
             var won = Resources.Load<GameObject>("Battle/WonEffect").GetComponent<SEContainer>();
             var played = won.playCount;
             Game.Open("SoloBattle");
-            Assert.True(Shown("▶大妖"));
+            Assert.True(Game.Shown("▶大妖"));
             Assert.Contains("霧の森", Host.Show());
             Assert.Equal(1, App.core.currentBattleVO.NumPartys());
-            Assert.True(Shown("大妖  HP 120"));
-            Assert.True(Shown("大妖がひるんだ！"));
-            Assert.True(InScene("SoloBattleRegionList"));
+            Assert.True(Game.Shown("大妖  HP 120"));
+            Assert.True(Game.Shown("大妖がひるんだ！"));
+            Assert.True(Game.InScene("SoloBattleRegionList"));
             Assert.Equal(1, App.core.currentBattleVO.battleResultVO.battle_result);
             Assert.Equal(played + 1, won.playCount);
             Assert.Equal((4000, 4, -1), (Owned(101).left_msec, Owned(101).num, Owned(101).unit_id));
@@ -79,10 +69,10 @@ namespace Jalriren.Tests
             Reset("SOLO")["timeline"].AsArray().RemoveAt(9);
             var power = (int)Host.server.state["player"]["power"];
             Game.Open("SoloBattle");
-            Assert.True(Shown("20神力で全員を復活させ"));
+            Assert.True(Game.Shown("20神力で全員を復活させ"));
             Game.Click("続ける");
-            Assert.True(Shown("狐火 \"HP 100\""));
-            Assert.True(InScene("SoloBattleRegionList"));
+            Assert.True(Game.Shown("狐火 \"HP 100\""));
+            Assert.True(Game.InScene("SoloBattleRegionList"));
             Assert.Equal(1, App.core.currentBattleVO.battleResultVO.battle_result);
             Assert.Equal(power - 20, App.core.playerVO.power);
         }
@@ -93,10 +83,10 @@ namespace Jalriren.Tests
             Reset("RAID");
             SavableSingleton<SaveData>.Instance.loseFlg = false;
             Game.Open("RaidBattle");
-            Assert.True(Shown("大百足・真  HP 800"));
-            Assert.True(Shown("敗北"));
+            Assert.True(Game.Shown("大百足・真  HP 800"));
+            Assert.True(Game.Shown("敗北"));
             App.core.currentBattleVO.battleResultVO = null;
-            Assert.True(InScene("School"));
+            Assert.True(Game.InScene("School"));
             Assert.True(SavableSingleton<SaveData>.Instance.loseFlg);
             Assert.Equal(2, App.core.currentBattleVO.battleResultVO.battle_result);
         }
@@ -134,11 +124,11 @@ namespace Jalriren.Tests
 
             Host.server.state["battle"]["closed"] = true;
             App.core.currentRaidBattle.isBattleStarted = true;
-            Assert.True(Shown("サーバと切断"));
+            Assert.True(Game.Shown("サーバと切断"));
             Assert.True(Game.Wait(() => Server("cmds").AsArray().Count(c => (string)c == "sync_all:") == 4));
             Assert.Equal(new[] { "sync_player:2001", "sync_player:" }, Server("cmds").AsArray().Select(c => (string)c).Where(c => c.StartsWith("sync_player")));
             Game.Click("閉じる");
-            Assert.True(InScene("School"));
+            Assert.True(Game.InScene("School"));
             Assert.Null(Battle);
         }
 
@@ -149,10 +139,10 @@ namespace Jalriren.Tests
             solo["owner_id"] = 1;
             solo["enemies"][1]["real_hp"] = 0;
             Game.Open("SoloBattle");
-            Assert.True(Shown("▶大妖"));
+            Assert.True(Game.Shown("▶大妖"));
             Assert.Null(Host.FindButton("鬼火"));
             Game.Click("河童");
-            Assert.True(Shown("▶河童"));
+            Assert.True(Game.Shown("▶河童"));
             Assert.DoesNotContain("▶大妖", Host.Show());
             Assert.Equal(12, (int)Server("players")[0]["target_index"]);
             App.proxy.fayeProxy.ReturnToTitle();
@@ -163,15 +153,15 @@ namespace Jalriren.Tests
         {
             Reset("SOLO")["owner_id"] = 1;
             Game.Open("SoloBattle");
-            Assert.True(Shown("▶大妖"));
+            Assert.True(Game.Shown("▶大妖"));
             Game.Click("出撃");
-            Assert.True(Shown("出撃しました"));
+            Assert.True(Game.Shown("出撃しました"));
             foreach (var unit in Server("players")[0]["units"].AsArray())
             {
                 unit["real_hp"] = 0;
             }
             Game.Click("出撃");
-            Assert.True(Shown("出撃できません"));
+            Assert.True(Game.Shown("出撃できません"));
             Game.Click("オート");
             Assert.True(Game.Wait(() => (bool?)Server("players")[0]["ai"] == true));
             App.proxy.fayeProxy.ReturnToTitle();

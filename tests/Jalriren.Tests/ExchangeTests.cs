@@ -59,12 +59,6 @@ namespace Jalriren.Tests
             return Object.FindObjectOfType<SceneControllerBase>().transform;
         }
 
-        private static string Message()
-        {
-            Assert.True(Game.Wait(() => WindowManager.instance.GetComponentInChildren<ConfirmWindow>() != null));
-            return WindowManager.instance.GetComponentInChildren<ConfirmWindow>().message.text;
-        }
-
         [Fact]
         public void ListShowsOffersAndOpensDetailAndNoOffersReturnsToSchool()
         {
@@ -85,7 +79,7 @@ namespace Jalriren.Tests
 
             Host.server.state["exchange_items"] = new JsonArray();
             Game.Open("ExchangeSoulList");
-            Assert.Equal("交換できる品物がありません", Message());
+            Assert.Equal("交換できる品物がありません", Game.Message());
             Game.Click("closeButton");
             Assert.True(Game.Wait(() => SceneManager.GetActiveScene().name == "School"));
         }
@@ -99,7 +93,7 @@ namespace Jalriren.Tests
             Game.Click("plusButton");
             Game.Click("tradeButton");
             Game.Click("yesButton");
-            Assert.Equal("交換で「力の秘薬」を2個入手しました。", Message());
+            Assert.Equal("交換で「力の秘薬」を2個入手しました。", Game.Message());
             Assert.Equal(new[] { 2, 1, 4 }, Nums());
             Game.Click("closeButton");
             Assert.False(Active(Row(1), "exclamationGO"));
@@ -139,7 +133,7 @@ namespace Jalriren.Tests
             Item(4001)["num"] = 5;
             Game.Click("tradeButton");
             Game.Click("yesButton");
-            Assert.Equal("霊珠が足りないため交換できません", Message());
+            Assert.Equal("霊珠が足りないため交換できません", Game.Message());
             Assert.Equal(new[] { 5, 7, 2 }, Nums());
             Game.Click("closeButton");
         }

@@ -1,6 +1,8 @@
 using System;
 using Example;
+using Jalriren.Core;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,6 +38,22 @@ namespace Jalriren.Tests
         public static bool Wait(Func<bool> done)
         {
             return EngineLoop.RunUntil(done, 5f);
+        }
+
+        public static bool Shown(string text)
+        {
+            return Wait(() => Host.Show().Contains(text));
+        }
+
+        public static bool InScene(string name)
+        {
+            return Wait(() => SceneManager.GetActiveScene().name == name);
+        }
+
+        public static string Message()
+        {
+            Assert.True(Wait(() => WindowManager.instance.GetComponentInChildren<ConfirmWindow>() != null));
+            return WindowManager.instance.GetComponentInChildren<ConfirmWindow>().message.text;
         }
     }
 }

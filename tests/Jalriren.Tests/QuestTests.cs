@@ -34,20 +34,10 @@ namespace Jalriren.Tests
             Find("items", "code", 5001)["num"] = 3;
         }
 
-        private static bool Shown(string text)
-        {
-            return Game.Wait(() => Host.Show().Contains(text));
-        }
-
         private static void Tap(string name, string expect)
         {
             Game.Click(name);
-            Assert.True(Shown(expect), expect);
-        }
-
-        private static bool InScene(string name)
-        {
-            return Game.Wait(() => SceneManager.GetActiveScene().name == name);
+            Assert.True(Game.Shown(expect), expect);
         }
 
         [Fact]
@@ -57,7 +47,7 @@ namespace Jalriren.Tests
             Quest(902)["status"] = 0;
             Quest(902)["sort_order"] = 0;
             Game.Open("EventQuest");
-            Assert.True(Shown("eventItemNum \"3\""));
+            Assert.True(Game.Shown("eventItemNum \"3\""));
             var screen = Host.Show();
             Assert.Contains("開催期間は12月31日 23:59までです。", screen);
             var rows = new[] { "傷薬の奉納", "雪合戦", "雪鬼討伐", "年越しの試練" }.Select(t => screen.IndexOf(t)).ToList();
@@ -71,11 +61,11 @@ namespace Jalriren.Tests
             Assert.DoesNotContain("傷薬の奉納", Host.Show());
             Tap("雪鬼討伐", "受注する");
             Game.Click("OnClickReturnButton");
-            Assert.True(InScene("EventQuest"));
+            Assert.True(Game.InScene("EventQuest"));
             Game.Click("イベント地域");
-            Assert.True(InScene("SoloBattleRegionList"));
+            Assert.True(Game.InScene("SoloBattleRegionList"));
             Game.Click("OnClickReturnButton");
-            Assert.True(InScene("EventQuest"));
+            Assert.True(Game.InScene("EventQuest"));
         }
 
         [Fact]
@@ -85,10 +75,10 @@ namespace Jalriren.Tests
             Host.server.state["event_quest"]["npc_code"] = 0;
             Host.server.state["event_quest"]["event_to_value"] = "01月01日 00:00";
             Game.Open("EventQuest");
-            Assert.True(Shown("イベント試練がありません"));
+            Assert.True(Game.Shown("イベント試練がありません"));
             Assert.DoesNotContain("イベント地域", Host.Show());
             Game.Click("closeButton");
-            Assert.True(InScene("School"));
+            Assert.True(Game.InScene("School"));
         }
 
         [Fact]
@@ -96,7 +86,7 @@ namespace Jalriren.Tests
         {
             Reset();
             QuestSceneController.Load(101);
-            Assert.True(Shown("妖怪退治"));
+            Assert.True(Game.Shown("妖怪退治"));
             Tap("妖怪退治", "キャンセル");
             var screen = Host.Show();
             foreach (var text in new[] { "requireNum \"2\"", "requireItemUnit \"体\"", "rewardMoney \"300 \"", "Name \"鬼\"", "Value \"2\"", "Name \"天狗\"", "Complete \"達成\"" })
@@ -113,7 +103,7 @@ namespace Jalriren.Tests
             Assert.Contains("repeatIconGO", Host.Show());
             Tap("decideButton", "報酬を受け取りました");
             Game.Click("closeButton");
-            Assert.True(InScene("Quest"));
+            Assert.True(Game.InScene("Quest"));
             Assert.Equal(power + 3, App.core.playerVO.power);
             Assert.Equal(3, (int)Quest(102)["status"]);
         }
@@ -126,7 +116,7 @@ namespace Jalriren.Tests
             foreach (var title in new[] { "雪鬼討伐", "雪合戦" })
             {
                 Game.Open("EventQuest");
-                Assert.True(Shown(title));
+                Assert.True(Game.Shown(title));
                 Tap(title, "受注");
                 Tap("orderButton", "試練を受注しました");
                 Game.Click("closeButton");
@@ -141,7 +131,7 @@ namespace Jalriren.Tests
             Assert.Equal(1, (int)Quest(902)["status"]);
 
             App.proxy.questProxy.Accept(901, 900, null);
-            Assert.True(Shown("この試練は現在その操作ができません"));
+            Assert.True(Game.Shown("この試練は現在その操作ができません"));
             Game.Click("closeButton");
         }
 
@@ -152,10 +142,10 @@ namespace Jalriren.Tests
             var item = Find("items", "code", 5001);
             item["num"] = 8;
             Game.Open("EventQuest");
-            Assert.True(Shown("傷薬の奉納"));
+            Assert.True(Game.Shown("傷薬の奉納"));
             Host.Click("傷薬の奉納");
             Assert.DoesNotContain("achievedStamp", Host.Show());
-            Assert.True(Shown("achievedStamp"));
+            Assert.True(Game.Shown("achievedStamp"));
             Tap("decideButton", "所持数の上限を超えるため、報酬を受け取れません");
             Game.Click("closeButton");
             Assert.Empty(WindowManager.instance.GetComponentsInChildren<WindowModal>());
@@ -170,17 +160,17 @@ namespace Jalriren.Tests
             Assert.Equal(exp + 120, (int)Host.server.state["player"]["exp"]);
             Tap("nextButton", "これで冬を越せそうです。");
             Game.Click("nextButton");
-            Assert.True(InScene("Quest"));
+            Assert.True(Game.InScene("Quest"));
 
             Quest(903)["status"] = 2;
             Quest(903).AsObject().Remove("complete_story");
             Game.Open("EventQuest");
-            Assert.True(Shown("傷薬の奉納"));
+            Assert.True(Game.Shown("傷薬の奉納"));
             Tap("傷薬の奉納", "decideButton [button]");
             Tap("decideButton", "報酬を受け取りました");
             Tap("closeButton", "経験値を 120 獲得しました");
             Game.Click("OnClickReturnButton");
-            Assert.True(InScene("Quest"));
+            Assert.True(Game.InScene("Quest"));
         }
     }
 }

@@ -17,17 +17,6 @@ namespace Jalriren.Tests
             get { return Host.server.state["player"]; }
         }
 
-        private static string Message()
-        {
-            Assert.True(Game.Wait(() => Object.FindObjectOfType<ConfirmWindow>() != null));
-            return Object.FindObjectOfType<ConfirmWindow>().message.text;
-        }
-
-        private static void At(string scene)
-        {
-            Assert.True(Game.Wait(() => SceneManager.GetActiveScene().name == scene));
-        }
-
         private static void OpenShop(string ageButton)
         {
             Game.Open("PowerConfirm");
@@ -51,7 +40,7 @@ namespace Jalriren.Tests
             Assert.Equal("2/", dialog.currentHaveNum.text);
             Assert.Equal((friendMax + 5).ToString(), dialog.expandMaxNum.text);
             Game.Click("yesButton");
-            Assert.Equal("フレンド枠の上限が\n+5増えました", Message());
+            Assert.Equal("フレンド枠の上限が\n+5増えました", Game.Message());
             Assert.Equal(friendMax + 5, (int)Player["friend_max_num"]);
             Assert.Equal(420, (int)Player["power"]);
             Assert.Equal("expandfriend:80", App.Instance.metaps.records.Last());
@@ -61,13 +50,13 @@ namespace Jalriren.Tests
             Game.Click("OnClickExpandCharaMaxButton");
             Assert.Equal("式姫所持数", Object.FindObjectOfType<PowerYesNoDialog>().numGroupTitle.text);
             Game.Click("yesButton");
-            Assert.Contains("+5", Message());
+            Assert.Contains("+5", Game.Message());
             Assert.Equal(unitMax + 5, (int)Player["unit_max_num"]);
             Game.Click("closeButton");
 
             Game.Click("OnClickRecoverPointButton");
             Game.Click("yesButton");
-            Assert.Equal("神力を消費して\n行動力を" + Player["max_ap"] + "回復しました", Message());
+            Assert.Equal("神力を消費して\n行動力を" + Player["max_ap"] + "回復しました", Game.Message());
             Assert.Equal((int)Player["max_ap"], (int)Player["ap"]);
             Assert.Equal(240, (int)Player["power"]);
             Game.Click("closeButton");
@@ -82,7 +71,7 @@ namespace Jalriren.Tests
             var records = App.Instance.metaps.records.Count;
             Game.Click("OnClickRecoverPointButton");
             Game.Click("yesButton");
-            Assert.Equal("神力が足りません。", Message());
+            Assert.Equal("神力が足りません。", Game.Message());
             Assert.Equal(3, (int)Player["ap"]);
             Assert.Equal(records, App.Instance.metaps.records.Count);
             Game.Click("closeButton");
@@ -102,12 +91,12 @@ namespace Jalriren.Tests
             Game.Click("OnClickTermsOfServiceButton");
             Assert.Equal(ServerConfig.Instance.siteHost + "/terms", App.webView.lastUrl);
             Game.Click("button");
-            Assert.Equal("通信中", Message());
+            Assert.Equal("通信中", Game.Message());
             Game.Click("closeButton");
             Assert.Null(Host.FindButton("button"));
             Assert.Equal(500, (int)Player["power"]);
             Game.Click("OnClickReturnButton");
-            At("ShopMenu");
+            Assert.True(Game.InScene("ShopMenu"));
         }
 
         [Fact]
@@ -116,9 +105,9 @@ namespace Jalriren.Tests
             OpenShop("OnClickUnder16Button");
             Host.server.state["payment"] = JsonNode.Parse("{\"monthly_total\": 3000, \"monthly_limits\": {\"1\": 5000}}");
             Game.Click("button");
-            Assert.Equal("年齢制限のため、このアイテムを購入できません。", Message());
+            Assert.Equal("年齢制限のため、このアイテムを購入できません。", Game.Message());
             Game.Click("closeButton");
-            At("ShopMenu");
+            Assert.True(Game.InScene("ShopMenu"));
 
             var items = Host.server.state["power_items"];
             try
@@ -126,14 +115,14 @@ namespace Jalriren.Tests
                 OpenShop("OnClickAdultButton");
                 Host.server.state["power_items"] = new JsonArray();
                 Game.Click("button");
-                Assert.StartsWith("サーバからの応答が正しくありません", Message());
+                Assert.StartsWith("サーバからの応答が正しくありません", Game.Message());
                 Game.Click("closeButton");
-                At("PowerShop");
+                Assert.True(Game.InScene("PowerShop"));
 
                 OpenShop("OnClickAdultButton");
-                Assert.Equal("現在、神力を購入することができません。", Message());
+                Assert.Equal("現在、神力を購入することができません。", Game.Message());
                 Game.Click("closeButton");
-                At("ShopMenu");
+                Assert.True(Game.InScene("ShopMenu"));
             }
             finally
             {
