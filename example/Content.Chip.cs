@@ -14,7 +14,7 @@ namespace Example
         {
             Prefab<NVCharChip2d>("Chip/NVCharChip2d", chip => Child<ShikihimeMovieClip>(chip.gameObject, "MovieClip").gameObject.AddComponent<ClipLabel>());
             Prefab<Text>("List/ScrollItem");
-            ScrollScene<SimpleScrollViewSceneController>("SimpleScrollView");
+            ScrollScene<UnitListSceneController>("SimpleScrollView");
             Scene<SceneControllerBase>("CharChip", c =>
             {
                 var layer = Child(c.gameObject, "ChipLayer");
@@ -37,13 +37,25 @@ namespace Example
             }
         }
 
+        public class UnitListSceneController : SimpleScrollViewSceneController
+        {
+            public override void scrollView()
+            {
+                foreach (var unit in App.core.unitVOs)
+                {
+                    addScrollItem().GetComponent<Text>().text = unit.name;
+                }
+            }
+        }
+
         public static void ScrollScene<T>(string name) where T : SimpleScrollViewSceneController
         {
             Scene<T>(name, c =>
             {
                 Object.DestroyImmediate(c.transform.Find("scrollRect").gameObject);
                 Set(c, "_scrollRect", null);
-                Child<ScrollRect>(c.transform.Find("mainGO").gameObject, "ScrollView");
+                var scrollView = Child<ScrollRect>(c.transform.Find("mainGO").gameObject, "ScrollView");
+                Child<Text>(scrollView.content.gameObject, "ScrollItem").text = "サンプル";
                 typeof(SimpleScrollViewSceneController).GetField("_listItemPrefab", BindingFlags.Instance | BindingFlags.NonPublic)
                     .SetValue(c, Resources.Load<GameObject>("List/ScrollItem"));
             });

@@ -53,8 +53,18 @@ namespace Example
             var scope = windows.Length > 0 ? new[] { windows.Last().gameObject, WindowManager.instance.GetComponentsInChildren<WindowModal>().Last().gameObject }
                 : StoryManager.Instance.gameObject.activeSelf ? new[] { StoryManager.Instance.gameObject }
                 : UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects();
-            return scope.SelectMany(go => go.GetComponentsInChildren<Button>())
+            var button = scope.SelectMany(go => go.GetComponentsInChildren<Button>())
                 .LastOrDefault(b => (b.name == name || b.GetComponentsInChildren<Text>().Any(t => t.text == name)) && b.interactable);
+            var label = scope.SelectMany(go => go.GetComponentsInChildren<Text>()).LastOrDefault(t => t.text == name);
+            for (var row = label == null ? null : label.transform; button == null && row != null; row = row.parent)
+            {
+                var rowButtons = row.GetComponentsInChildren<Button>();
+                if (rowButtons.Length > 0)
+                {
+                    return rowButtons.FirstOrDefault(b => b.interactable);
+                }
+            }
+            return button;
         }
 
         public static bool Click(string name)

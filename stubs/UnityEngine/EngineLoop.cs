@@ -52,11 +52,16 @@ namespace UnityEngine
 
         public static void RunFor(float seconds)
         {
-            var end = Time.time + seconds;
-            while (Time.time < end)
+            var start = Time.time;
+            var watch = Stopwatch.StartNew();
+            while (Time.time < start + seconds)
             {
                 RunFrame();
-                System.Threading.Thread.Sleep(1);
+                var ahead = Time.time - start - watch.Elapsed.TotalSeconds;
+                if (ahead > 0)
+                {
+                    System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+                }
             }
         }
 

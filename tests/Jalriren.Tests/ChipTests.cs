@@ -1,5 +1,4 @@
 using System.Linq;
-using Example;
 using Jalriren.SceneController;
 using Jalriren.SwfMovieClip;
 using UnityEngine;
@@ -10,24 +9,6 @@ namespace Jalriren.Tests
 {
     public class ChipTests
     {
-        private class ListSceneController : SimpleScrollViewSceneController
-        {
-            public static int count;
-
-            public override void scrollView()
-            {
-                for (var i = 1; i <= count; i++)
-                {
-                    addScrollItem().GetComponent<Text>().text = "項目" + i;
-                }
-            }
-
-            public void OnClickUpdateButton()
-            {
-                onBeforeEnter();
-            }
-        }
-
         [Fact]
         public void ChipFollowsCharacterFacingAndSurprisesOnClick()
         {
@@ -57,22 +38,18 @@ namespace Jalriren.Tests
         }
 
         [Fact]
-        public void ScrollListIsRebuiltOnEveryEnterAndStopsOnQuit()
+        public void ScrollListShowsTheUnitsOnEveryEnterAndStopsOnQuit()
         {
-            Game.Start();
-            SceneContent.ScrollScene<ListSceneController>("List");
-            ListSceneController.count = 3;
-            Game.Open("List");
+            var names = new[] { "白兎", "狐火", "雪女" };
+            Game.Open("SimpleScrollView");
             var rect = Object.FindObjectOfType<ScrollRect>();
-            Assert.Equal(3, rect.content.childCount);
-
-            ListSceneController.count = 2;
-            Game.Click("OnClickUpdateButton");
-            Assert.Equal(new[] { "項目1", "項目2" }, rect.content.GetComponentsInChildren<Text>().Select(t => t.text));
+            Assert.Equal(names, rect.content.GetComponentsInChildren<Text>().Select(t => t.text));
             Assert.True(rect.inertia);
 
             Game.Open("School");
             Assert.False(rect.inertia);
+            Game.Open("SimpleScrollView");
+            Assert.Equal(names, Object.FindObjectOfType<ScrollRect>().content.GetComponentsInChildren<Text>().Select(t => t.text));
         }
     }
 }

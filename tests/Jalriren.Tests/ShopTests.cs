@@ -90,7 +90,7 @@ namespace Jalriren.Tests
 
             Game.Click("OnClickTermsOfServiceButton");
             Assert.Equal(ServerConfig.Instance.siteHost + "/terms", App.webView.lastUrl);
-            Game.Click("button");
+            Game.Click("神力100");
             Assert.Equal("通信中", Game.Message());
             Game.Click("closeButton");
             Assert.Null(Host.FindButton("button"));

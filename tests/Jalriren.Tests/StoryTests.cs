@@ -75,5 +75,20 @@ namespace Jalriren.Tests
             Game.Click("yesButton");
             AssertEnded();
         }
+
+        [Fact]
+        public void StorySkippedBeforeItsPicturesLoadLeavesNoBackgroundInTheNext()
+        {
+            Game.Open("School");
+            StoryManager.Instance.storyPlay(new StoryVO { story_bg_asset_bundle_path = "story/skipped", sceneVOs = new List<SceneVO> { new SceneVO() } });
+            Game.Click("skipButtonGO");
+            Assert.True(Game.Wait(() => !StoryManager.Instance.gameObject.activeSelf));
+            Play(false);
+            var screen = Host.Show();
+            Assert.Contains("story/bg(Clone)", screen);
+            Assert.DoesNotContain("story/skipped(Clone)", screen);
+            Game.Click("skipButtonGO");
+            Assert.True(Game.Wait(() => !StoryManager.Instance.gameObject.activeSelf));
+        }
     }
 }
