@@ -15,21 +15,6 @@ namespace UnityEngine
         }
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0);
-        }
-
-        public static implicit operator Vector2(Vector3 v)
-        {
-            return new Vector2(v.x, v.y);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
-        }
     }
 
     public struct Vector3
@@ -76,7 +61,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return new Vector3(Wrap(_euler.x), Wrap(_euler.y), Wrap(_euler.z)); }
-            set { _euler = value; }
         }
 
         public static Quaternion identity { get { return new Quaternion(); } }
@@ -84,11 +68,6 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z)
         {
             return new Quaternion { _euler = new Vector3(x, y, z) };
-        }
-
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return new Quaternion { _euler = euler };
         }
 
         private static float Wrap(float angle)

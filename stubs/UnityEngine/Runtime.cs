@@ -43,7 +43,7 @@ namespace UnityEngine
             }
         }
 
-        public static ILogger logger { get; } = new ConsoleLogger();
+        public static readonly ILogger logger = new ConsoleLogger();
 
         public static void Log(object message)
         {
@@ -96,16 +96,12 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width;
-        public int height;
     }
 
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
     }
 
@@ -183,7 +179,6 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get { return true; } }
     }
 
     public sealed class AssetBundleCreateRequest : AsyncOperation
@@ -231,7 +226,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         private static readonly HttpClient _client = new HttpClient();
         private readonly Task<KeyValuePair<string, string>> _request;
@@ -264,10 +259,6 @@ namespace UnityEngine
         public string text { get { return _request.Result.Key; } }
         public string error { get { return _request.Result.Value; } }
         public Texture2D texture { get { return error == null ? new Texture2D(2, 2) : null; } }
-
-        public void Dispose()
-        {
-        }
     }
 }
 

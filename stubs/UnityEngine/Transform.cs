@@ -13,11 +13,7 @@ namespace UnityEngine
         [SerializeField] private Quaternion _localRotation = Quaternion.identity;
         [SerializeField] private Vector3 _localScale = Vector3.one;
 
-        public Transform parent
-        {
-            get { return _parent; }
-            set { SetParent(value, true); }
-        }
+        public Transform parent { get { return _parent; } }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
         public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
@@ -30,11 +26,6 @@ namespace UnityEngine
         }
 
         public int childCount { get { return _children.Count; } }
-
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
-        }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {

@@ -106,7 +106,7 @@ namespace UnityEngine.UI
 
         [SerializeField] private ButtonClickedEvent _onClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick { get { return _onClick; } set { _onClick = value; } }
+        public ButtonClickedEvent onClick { get { return _onClick; } }
     }
 
     public class ScrollRect : UIBehaviour

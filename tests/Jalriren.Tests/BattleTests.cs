@@ -7,7 +7,6 @@ using Jalriren.Battle;
 using Jalriren.Battle.BattleInfo;
 using Jalriren.Battle.Unit;
 using Jalriren.Core;
-using Jalriren.Sound;
 using Jalriren.VO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -48,17 +47,15 @@ namespace Jalriren.Tests
         public void SoloBattleWonRunsFromStartToTheRegionList()
         {
             Reset("SOLO");
-            var won = Resources.Load<GameObject>("Battle/WonEffect").GetComponent<SEContainer>();
-            var played = won.playCount;
             Game.Open("SoloBattle");
             Assert.True(Game.Shown("▶大妖"));
             Assert.Contains("霧の森", Host.Show());
             Assert.Equal(1, App.core.currentBattleVO.NumPartys());
             Assert.True(Game.Shown("大妖  HP 120"));
             Assert.True(Game.Shown("大妖がひるんだ！"));
+            Assert.True(Game.Wait(() => SoundManager.Instance.sePlayer.playingSENames.Contains("WonEffect")));
             Assert.True(Game.InScene("SoloBattleRegionList"));
             Assert.Equal(1, App.core.currentBattleVO.battleResultVO.battle_result);
-            Assert.Equal(played + 1, won.playCount);
             Assert.Equal((4000, 4, -1), (Owned(101).left_msec, Owned(101).num, Owned(101).unit_id));
             Assert.Null(Battle);
         }

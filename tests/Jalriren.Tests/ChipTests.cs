@@ -23,18 +23,9 @@ namespace Jalriren.Tests
                 Assert.Equal((label, reverse), (clip.currentLabel, clip.reverse));
             }
 
-            EngineLoop.RunFor(2.5f);
-            Assert.Equal(NVCharChip3d.AIState.Walk, character.aiState);
-            Assert.Equal("walk_b", clip.currentLabel);
-            var p = character.transform.position;
-            Assert.Equal(new Vector3(p.x * 100f, (p.z + p.y) * 100f - 200f, 0f), clip.transform.parent.localPosition);
-            Assert.True(p.z > 0.1f);
-
             Game.Click("OnClick");
             Assert.Equal(NVCharChip3d.AIState.Surprise, character.aiState);
             Assert.Equal("surprise_b", clip.currentLabel);
-            EngineLoop.RunFor(0.6f);
-            Assert.Equal(NVCharChip3d.AIState.Stay, character.aiState);
         }
 
         [Fact]

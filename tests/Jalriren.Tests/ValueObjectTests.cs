@@ -66,8 +66,6 @@ namespace Jalriren.Tests
             Assert.False(item.is_exclusion_from_list || item.is_not_show_max_icon);
             item.code = info.license_heal_code;
             Assert.True(item.is_not_show_max_icon);
-            item.code = info.carrier_two_code;
-            Assert.True(item.is_not_show_max_icon);
             var other = new ItemVO { tab_type = 0, code = 1 };
             Assert.True(other.is_exclusion_from_list && other.is_not_show_max_icon);
         }

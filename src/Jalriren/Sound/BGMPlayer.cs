@@ -2,7 +2,12 @@ namespace Jalriren.Sound
 {
     public class BGMPlayer
     {
-        public string playingBGMName { get; private set; } = string.Empty;
+        public string playingBGMName { get; private set; }
+
+        public BGMPlayer()
+        {
+            playingBGMName = string.Empty;
+        }
 
         public void Play(string name)
         {

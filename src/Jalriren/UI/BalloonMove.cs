@@ -4,7 +4,7 @@ namespace Jalriren.UI
 {
     public class BalloonMove : MonoBehaviour
     {
-        private const float Duration = 0.3f;
+        private const float DURATION = 0.3f;
 
         private float _time;
 
@@ -24,8 +24,8 @@ namespace Jalriren.UI
                 return;
             }
             _time += Time.deltaTime;
-            isPlaying = _time < Duration;
-            var t = isPlaying ? _time / Duration : 1f;
+            isPlaying = _time < DURATION;
+            var t = isPlaying ? _time / DURATION : 1f;
             var scale = Mathf.Sin(t * Mathf.PI * 0.5f) + Mathf.Sin(t * Mathf.PI) * 0.1f;
             transform.localScale = new Vector3(scale, scale, 1f);
         }

@@ -1,7 +1,7 @@
 namespace Jalriren.VO
 {
-    public class ActiveAbilityMasterVO
-    {
-        public int code;
-    }
+	public class ActiveAbilityMasterVO
+	{
+		public int code;
+	}
 }

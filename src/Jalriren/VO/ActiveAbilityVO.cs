@@ -1,6 +1,6 @@
 namespace Jalriren.VO
 {
-    public class ActiveAbilityVO
-    {
-    }
+	public class ActiveAbilityVO
+	{
+	}
 }

@@ -1,6 +1,6 @@
 namespace Jalriren.VO
 {
-    public class BattleEffectVO
-    {
-    }
+	public class BattleEffectVO
+	{
+	}
 }

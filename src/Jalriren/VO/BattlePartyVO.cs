@@ -3,17 +3,17 @@ using Jalriren.Battle.BattleInfo;
 
 namespace Jalriren.VO
 {
-    public class BattlePartyVO
-    {
-        public static bool actionInquiry = true;
+	public class BattlePartyVO
+	{
+		public static bool actionInquiry = true;
 
-        public int player_id;
-        public List<Unit> units = new List<Unit>();
-        public List<UnitVO> unit_vos;
+		public int player_id;
+		public List<Unit> units = new List<Unit>();
+		public List<UnitVO> unit_vos;
 
-        public static void DisableActionInquiry()
-        {
-            actionInquiry = false;
-        }
-    }
+		public static void DisableActionInquiry()
+		{
+			actionInquiry = false;
+		}
+	}
 }

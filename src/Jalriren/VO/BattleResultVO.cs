@@ -1,8 +1,8 @@
 namespace Jalriren.VO
 {
-    public class BattleResultVO
-    {
-        public int battle_result;
-        public bool goto_home;
-    }
+	public class BattleResultVO
+	{
+		public int battle_result;
+		public bool goto_home;
+	}
 }

@@ -1,8 +1,8 @@
 namespace Jalriren.VO
 {
-    public class EnemyUnitVO : UnitVOBase
-    {
-        public int battle_index;
-        public bool alive = true;
-    }
+	public class EnemyUnitVO : UnitVOBase
+	{
+		public int battle_index;
+		public bool alive = true;
+	}
 }

@@ -1,7 +1,7 @@
 namespace Jalriren.VO
 {
-    public class QuestResultVO
-    {
-        public int exp;
-    }
+	public class QuestResultVO
+	{
+		public int exp;
+	}
 }

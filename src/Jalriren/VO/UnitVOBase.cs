@@ -1,7 +1,7 @@
 namespace Jalriren.VO
 {
-    public class UnitVOBase
-    {
-        public string name;
-    }
+	public class UnitVOBase
+	{
+		public string name;
+	}
 }

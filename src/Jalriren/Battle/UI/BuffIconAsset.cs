@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Jalriren.Battle.UI
 {
-    public class BuffIconAsset : ScriptableObject
-    {
-    }
+	public class BuffIconAsset : ScriptableObject
+	{
+	}
 }

@@ -2,11 +2,11 @@ using Jalriren.VO;
 
 namespace Jalriren.Battle.Unit
 {
-    public class OwnBattleUnit : PlayerBattleUnit
-    {
-        public UnitVO unitVO
-        {
-            get { return (UnitVO)unitVOBase; }
-        }
-    }
+	public class OwnBattleUnit : PlayerBattleUnit
+	{
+		public UnitVO unitVO
+		{
+			get { return (UnitVO)unitVOBase; }
+		}
+	}
 }

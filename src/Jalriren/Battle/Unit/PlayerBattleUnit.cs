@@ -1,14 +1,14 @@
 namespace Jalriren.Battle.Unit
 {
-    public class PlayerBattleUnit : BattleUnitBase
-    {
-        public int playerId;
-        public bool won;
+	public class PlayerBattleUnit : BattleUnitBase
+	{
+		public int playerId;
+		public bool won;
 
-        public void Won()
-        {
-            won = true;
-            _motionLeft = ACTION_SEC;
-        }
-    }
+		public void Won()
+		{
+			won = true;
+			_motionLeft = ACTION_SEC;
+		}
+	}
 }

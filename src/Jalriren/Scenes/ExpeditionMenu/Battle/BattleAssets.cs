@@ -7,7 +7,7 @@ namespace Jalriren.Scenes.ExpeditionMenu.Battle
 {
     public class BattleAssets
     {
-        public static BattleAssets Instance { get; } = new BattleAssets();
+        public static readonly BattleAssets Instance = new BattleAssets();
 
         public Dictionary<string, UnityEngine.Object> assets;
 
