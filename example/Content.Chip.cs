@@ -14,7 +14,15 @@ namespace Example
         {
             Prefab<NVCharChip2d>("Chip/NVCharChip2d", chip => Child<ShikihimeMovieClip>(chip.gameObject, "MovieClip").gameObject.AddComponent<ClipLabel>());
             Prefab<Text>("List/ScrollItem");
-            ScrollScene<UnitListSceneController>("SimpleScrollView");
+            Scene<UnitListSceneController>("SimpleScrollView", c =>
+            {
+                Object.DestroyImmediate(c.transform.Find("scrollRect").gameObject);
+                Set(c, "_scrollRect", null);
+                var scrollView = Child<ScrollRect>(c.transform.Find("mainGO").gameObject, "ScrollView");
+                Child<Text>(scrollView.content.gameObject, "ScrollItem").text = "サンプル";
+                typeof(SimpleScrollViewSceneController).GetField("_listItemPrefab", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(c, Resources.Load<GameObject>("List/ScrollItem"));
+            });
             Scene<SceneControllerBase>("CharChip", c =>
             {
                 var layer = Child(c.gameObject, "ChipLayer");
@@ -37,7 +45,7 @@ namespace Example
             }
         }
 
-        public class UnitListSceneController : SimpleScrollViewSceneController
+        private class UnitListSceneController : SimpleScrollViewSceneController
         {
             public override void scrollView()
             {
@@ -46,19 +54,6 @@ namespace Example
                     addScrollItem().GetComponent<Text>().text = unit.name;
                 }
             }
-        }
-
-        public static void ScrollScene<T>(string name) where T : SimpleScrollViewSceneController
-        {
-            Scene<T>(name, c =>
-            {
-                Object.DestroyImmediate(c.transform.Find("scrollRect").gameObject);
-                Set(c, "_scrollRect", null);
-                var scrollView = Child<ScrollRect>(c.transform.Find("mainGO").gameObject, "ScrollView");
-                Child<Text>(scrollView.content.gameObject, "ScrollItem").text = "サンプル";
-                typeof(SimpleScrollViewSceneController).GetField("_listItemPrefab", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .SetValue(c, Resources.Load<GameObject>("List/ScrollItem"));
-            });
         }
     }
 }

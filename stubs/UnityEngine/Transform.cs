@@ -25,8 +25,6 @@ namespace UnityEngine
             set { _localPosition = _parent == null ? value : value - _parent.position; }
         }
 
-        public int childCount { get { return _children.Count; } }
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             var world = position;
