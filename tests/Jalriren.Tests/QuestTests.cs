@@ -46,10 +46,12 @@ namespace Jalriren.Tests
             Reset();
             Quest(902)["status"] = 0;
             Quest(902)["sort_order"] = 0;
+            var end = System.DateTime.Now.AddDays(20).ToString("MM月dd日 HH:mm");
+            Host.server.state["event_quest"]["event_to_value"] = end;
             Game.Open("EventQuest");
             Assert.True(Game.Shown("eventItemNum \"3\""));
             var screen = Host.Show();
-            Assert.Contains("開催期間は12月31日 23:59までです。", screen);
+            Assert.Contains("開催期間は" + end + "までです。", screen);
             var rows = new[] { "傷薬の奉納", "雪合戦", "雪鬼討伐", "年越しの試練" }.Select(t => screen.IndexOf(t)).ToList();
             Assert.True(rows[0] > 0 && rows.SequenceEqual(rows.OrderBy(i => i)));
             var items = (List<QuestsListItemVO>)typeof(EventQuestSceneController).GetField("_questListItemVOs", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -73,7 +75,7 @@ namespace Jalriren.Tests
         {
             Reset();
             Host.server.state["event_quest"]["npc_code"] = 0;
-            Host.server.state["event_quest"]["event_to_value"] = "01月01日 00:00";
+            Host.server.state["event_quest"]["event_to_value"] = System.DateTime.Now.AddMinutes(-1).ToString("MM月dd日 HH:mm");
             Game.Open("EventQuest");
             Assert.True(Game.Shown("イベント試練がありません"));
             Assert.DoesNotContain("イベント地域", Host.Show());
@@ -129,6 +131,10 @@ namespace Jalriren.Tests
             }
             Assert.Equal(1, (int)Quest(901)["status"]);
             Assert.Equal(1, (int)Quest(902)["status"]);
+            Tap("雪合戦", "キャンセル");
+            Game.Click("OnClickReturnButton");
+            Assert.True(Game.Shown("雪鬼討伐"));
+            Assert.DoesNotContain("妖怪退治", Host.Show());
 
             App.proxy.questProxy.Accept(901, 900, null);
             Assert.True(Game.Shown("この試練は現在その操作ができません"));

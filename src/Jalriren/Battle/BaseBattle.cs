@@ -244,16 +244,14 @@ namespace Jalriren.Battle
 
 		public void MutateEnemy(List<BattleInfo.Unit> units)
 		{
-			EnemyBattleUnit lo_enemyBattleUnit = null;
 			foreach (BattleInfo.Unit unit in units)
 			{
+				EnemyBattleUnit lo_enemyBattleUnit = null;
 				if (unit.unit_type == 2)
 				{
 					lo_enemyBattleUnit = this._battleUnitManager.GetUnitEnemy(unit.battle_index);
 				}
-				// lo_enemyBattleUnit is declared outside the loop. A non-enemy entry therefore
-				// reuses the unit found for the previous entry, and entries are skipped only until
-				// the first enemy is found.
+				// A non-enemy entry, or an enemy that is not found, is skipped.
 				if (!lo_enemyBattleUnit)
 				{
 					continue;
@@ -267,11 +265,14 @@ namespace Jalriren.Battle
 				}
 			}
 			this._battleUnitManager.InitPositionUnitEnemy();
-			// First() throws when no unit in the list has a position other than -1, so a mutate
-			// message must include at least one positioned unit. Unlike SyncAllUnits, this does
-			// not filter on unit_type here.
-			this._battleUnitManager.SetBossUnit(units.First((BattleInfo.Unit u) => u.pos != -1).battle_index);
-			this._battleUIManager.SyncBoss();
+			// As in SyncAllUnits, the first positioned enemy is made the boss; if there is none,
+			// the current boss is left unchanged.
+			BattleInfo.Unit info = units.FirstOrDefault((BattleInfo.Unit u) => u.pos != -1 && u.unit_type == 2);
+			if (info != null)
+			{
+				this._battleUnitManager.SetBossUnit(info.battle_index);
+				this._battleUIManager.SyncBoss();
+			}
 		}
 
 		public void CommandFailed(FailedInfo info)

@@ -92,6 +92,8 @@ namespace Jalriren.Core
             {
                 AssetBundleManager.Instance.LoadAssetsAsync(_loadAssetBundleNameListFaceScene.ToArray(), faceSceneDictionary =>
                 {
+                    // A story skipped while its bundles loaded is not played.
+                    if (storyVO == null) return;
                     Dictionary<string, Texture2D> faceIconDictionaryByTextrue2D = faceIconDictionary.ToDictionary(keyValue => keyValue.Key, keyValue => keyValue.Value as Texture2D);
                     Dictionary<string, GameObject> faceIconDictionaryByGameObject = faceSceneDictionary.ToDictionary(keyValue => keyValue.Key, keyValue => keyValue.Value as GameObject);
                     
@@ -106,8 +108,8 @@ namespace Jalriren.Core
             }, true);
 
             // The skip button is wired immediately, so the player can skip before the bundles
-            // finish loading.
-            OnClickSkipButton(callback, storyVO.skip_dialog_flg);
+            // finish loading; a skip clears storyVO as the normal end does.
+            OnClickSkipButton(() => { storyVO = null; if (callback != null) callback(); }, storyVO.skip_dialog_flg);
 		}
 
         protected virtual void Dispose()

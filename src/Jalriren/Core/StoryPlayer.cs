@@ -24,8 +24,6 @@ namespace Jalriren.Core
             _objects = objects;
             _onFinished = onFinished;
             _sceneIndex = -1;
-            Destroy(_faceScene);
-            Destroy(_background);
             _nextButton.onClick.RemoveAllListeners();
             _nextButton.onClick.AddListener(Next);
             _background = Show(storyVO.story_bg_asset_bundle_path);

@@ -154,8 +154,10 @@ namespace Jalriren.SceneController
 
 			// The region button shows only while the event flag is set and the end time is still
 			// ahead; ParseExact throws if event_to_value does not fit the format. With no year in
-			// the format, the current year is assumed.
-			_eventRegionButtonGO.SetActive(_eventQuestVO.event_region_flg && DateTime.ParseExact(_eventQuestVO.event_to_value, "MM月dd日 HH:mm", null) > DateTime.Now);
+			// the format, the current year is assumed, and an end over half a year past is next year's.
+			var eventTo = DateTime.ParseExact(_eventQuestVO.event_to_value, "MM月dd日 HH:mm", null);
+			if (eventTo < DateTime.Now.AddMonths(-6)) eventTo = eventTo.AddYears(1);
+			_eventRegionButtonGO.SetActive(_eventQuestVO.event_region_flg && eventTo > DateTime.Now);
 		}
 
 		protected override void Awake()
@@ -198,6 +200,7 @@ namespace Jalriren.SceneController
 
 		public override void Dispose()
 		{
+			this.DisposeTimerSubscription();
 			if (_scrollView != null)
 			{
 				// Releases the scroll view before the base disposal.

@@ -161,9 +161,8 @@ namespace Jalriren.SceneController
 			// リストからエントリに戻ってくるため、表示順はリストの順番を維持する
 			this.onReturnButtonClickDefault = () =>
 			{
-				// Going back always opens the quest list with code 101, whichever NPC this quest
-				// belongs to.
-				QuestSceneController.Load( 101, null );
+				// Going back opens the quest list of the NPC this quest belongs to.
+				QuestSceneController.Load( _questVO.npc_code, null );
 			};
 
             // Clears listeners first so repeated Awake-time setup cannot register the handler
