@@ -21,7 +21,7 @@ namespace Jalriren.Tests
             get { return App.proxy.fayeProxy.battle; }
         }
 
-        private static JsonNode Server(string key)
+        private static JsonNode BattleState(string key)
         {
             return Host.server.state["battle"][key];
         }
@@ -122,8 +122,8 @@ namespace Jalriren.Tests
             Host.server.state["battle"]["closed"] = true;
             App.core.currentRaidBattle.isBattleStarted = true;
             Assert.True(Game.Shown("サーバと切断"));
-            Assert.True(Game.Wait(() => Server("cmds").AsArray().Count(c => (string)c == "sync_all:") == 4));
-            Assert.Equal(new[] { "sync_player:2001", "sync_player:" }, Server("cmds").AsArray().Select(c => (string)c).Where(c => c.StartsWith("sync_player")));
+            Assert.True(Game.Wait(() => BattleState("cmds").AsArray().Count(c => (string)c == "sync_all:") == 4));
+            Assert.Equal(new[] { "sync_player:2001", "sync_player:" }, BattleState("cmds").AsArray().Select(c => (string)c).Where(c => c.StartsWith("sync_player")));
             Game.Click("閉じる");
             Assert.True(Game.InScene("School"));
             Assert.Null(Battle);
@@ -141,7 +141,7 @@ namespace Jalriren.Tests
             Game.Click("河童");
             Assert.True(Game.Shown("▶河童"));
             Assert.DoesNotContain("▶大妖", Host.Show());
-            Assert.Equal(12, (int)Server("players")[0]["target_index"]);
+            Assert.Equal(12, (int)BattleState("players")[0]["target_index"]);
             App.proxy.fayeProxy.ReturnToTitle();
         }
 
@@ -153,14 +153,14 @@ namespace Jalriren.Tests
             Assert.True(Game.Shown("▶大妖"));
             Game.Click("出撃");
             Assert.True(Game.Shown("出撃しました"));
-            foreach (var unit in Server("players")[0]["units"].AsArray())
+            foreach (var unit in BattleState("players")[0]["units"].AsArray())
             {
                 unit["real_hp"] = 0;
             }
             Game.Click("出撃");
             Assert.True(Game.Shown("出撃できません"));
             Game.Click("オート");
-            Assert.True(Game.Wait(() => (bool?)Server("players")[0]["ai"] == true));
+            Assert.True(Game.Wait(() => (bool?)BattleState("players")[0]["ai"] == true));
             App.proxy.fayeProxy.ReturnToTitle();
         }
     }

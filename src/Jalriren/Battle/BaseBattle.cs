@@ -106,13 +106,13 @@ namespace Jalriren.Battle
 			this._syncAllRetryFrameNum = 0;
 			this._syncAllRetry = 0;
 			this._setAutoTargetReq = true;
-			this._syncAllPross = false;
-			this._startPross = false;
+			this._syncAllReceived = false;
+			this._startCmdSent = false;
 			this._won = false;
 			this._battleFinished = false;
 		}
 
-		public virtual void ExitPross()
+		public virtual void ExitProcess()
 		{
 			this._battleUnitManager.ClearUnit();
 			this._battleUIManager.Clear();
@@ -123,8 +123,7 @@ namespace Jalriren.Battle
 		public void BuffNotify(Buff a_info)
 		{
 			BattleInfo.Unit buffUnit = a_info.actor;
-			int buffUnitType = buffUnit.unit_type;
-			BattleUnitBase buffBattleUnit = this._battleUnitManager.GetBattleUnit(buffUnitType, buffUnit.battle_index);
+			BattleUnitBase buffBattleUnit = this._battleUnitManager.GetBattleUnit(buffUnit.unit_type, buffUnit.battle_index);
 			if (buffBattleUnit != null)
 			{
 				buffBattleUnit.BuffNotify(a_info);
@@ -147,8 +146,7 @@ namespace Jalriren.Battle
 				{
 					this.SyncAllUnits(li.units);
 				}
-				int pi = li.player_id;
-				if (pi == App.core.playerVO.id)
+				if (li.player_id == App.core.playerVO.id)
 				{
 					this.SetTargetButtonSelect(li.target_index);
 				}
@@ -161,7 +159,7 @@ namespace Jalriren.Battle
 			// Receiving a sync-all clears any pending auto-target request, and SYNC_ALL_WAIT can
 			// now continue.
 			this._setAutoTargetReq = false;
-			this._syncAllPross = true;
+			this._syncAllReceived = true;
 			this._battleUnitManager.InitPositionUnitEnemy();
 		}
 
@@ -299,32 +297,32 @@ namespace Jalriren.Battle
 
 		private void SetTargetButtonSelect(int target_index)
 		{
-			foreach (EnemyBattleUnit energyBattleUnit in this._battleUnitManager.enemyBattleUnitList)
+			foreach (EnemyBattleUnit enemyBattleUnit in this._battleUnitManager.enemyBattleUnitList)
 			{
 				// Dead enemies get a disabled target button, and every selection is cleared first,
 				// so at most the unit at target_index ends up selected.
-				if (energyBattleUnit.enemyUnitVO.alive)
+				if (enemyBattleUnit.enemyUnitVO.alive)
 				{
-					energyBattleUnit.SetTargetButtonDisable(false);
+					enemyBattleUnit.SetTargetButtonDisable(false);
 				}
 				else
 				{
-					energyBattleUnit.SetTargetButtonDisable(true);
+					enemyBattleUnit.SetTargetButtonDisable(true);
 				}
-				energyBattleUnit.SetTargetButtonSelect(false);
+				enemyBattleUnit.SetTargetButtonSelect(false);
 			}
-			EnemyBattleUnit lo_energyBattleUnit = this._battleUnitManager.GetUnitEnemy(target_index);
-			if (lo_energyBattleUnit != null)
+			EnemyBattleUnit lo_enemyBattleUnit = this._battleUnitManager.GetUnitEnemy(target_index);
+			if (lo_enemyBattleUnit != null)
 			{
-				lo_energyBattleUnit.SetTargetButtonSelect(true);
+				lo_enemyBattleUnit.SetTargetButtonSelect(true);
 			}
 		}
 
 		public void TargetButtonUpdate()
 		{
-			foreach (EnemyBattleUnit energyBattleUnit in this._battleUnitManager.enemyBattleUnitList)
+			foreach (EnemyBattleUnit enemyBattleUnit in this._battleUnitManager.enemyBattleUnitList)
 			{
-				energyBattleUnit.TargetButtonUpdate();
+				enemyBattleUnit.TargetButtonUpdate();
 			}
 		}
 
@@ -391,8 +389,7 @@ namespace Jalriren.Battle
 		{
 			foreach (Item li in a_items)
 			{
-				int li_code = li.code;
-				ItemVO lo_Item = App.proxy.battleProxy.GetItemVOfromCode(li_code);
+				ItemVO lo_Item = App.proxy.battleProxy.GetItemVOfromCode(li.code);
 				if (lo_Item == null)
 				{
 					continue;
@@ -401,8 +398,7 @@ namespace Jalriren.Battle
 				// server left_msec of 2500 is stored as 3500.
 				lo_Item.left_msec = li.left_msec + 1000;
 				lo_Item.num = li.num;
-				int? uid = li.unit_id;
-				if (uid.HasValue)
+				if (li.unit_id.HasValue)
 				{
 					lo_Item.unit_id = li.unit_id.Value;
 				}
@@ -459,7 +455,7 @@ namespace Jalriren.Battle
 				// Only results pushed over the Faye connection change the mode. Other callers are
 				// ignored in this base class.
 				App.core.currentBattleVO.battleResultVO = a_info;
-				if (a_info.battle_result == 1)
+				if (a_info.battle_result == RESULT_PLAYER_WON)
 				{
 					this._won = true;
 					this._mode = BaseBattle.BattleMode.WON_UNIT_START_WAIT;
@@ -474,7 +470,7 @@ namespace Jalriren.Battle
 
 		public void Join(PlayerDetail a_info)
 		{
-			App.proxy.battleProxy.UpdateOtherUnits(new Action<PlayerDetail>(this.BattleProxyUpdateOtherUnitsCallback), a_info);
+			App.proxy.battleProxy.UpdateOtherUnits(this.BattleProxyUpdateOtherUnitsCallback, a_info);
 		}
 
 		public void BattleProxyUpdateOtherUnitsCallback(PlayerDetail a_info)
@@ -501,8 +497,7 @@ namespace Jalriren.Battle
 			this._battleUnitManager.SetPositionUnitPlayer();
 			foreach (PlayerDetail li2 in players)
 			{
-				List<BattleInfo.Unit> lo_units = li2.units;
-				foreach (BattleInfo.Unit li3 in lo_units)
+				foreach (BattleInfo.Unit li3 in li2.units)
 				{
 					PlayerBattleUnit lo_battleUnit = this._battleUnitManager.GetUnitPlayer(li3.battle_index);
 					if (lo_battleUnit != null)
@@ -535,20 +530,17 @@ namespace Jalriren.Battle
 
 		private void FadeOutBGM()
 		{
-			BGMPlayer lo_bgmPlayer = SoundManager.Instance.bgmPlayer;
-			lo_bgmPlayer.FadeOut(App.core.currentBattleVO.bgm_path, 2f);
+			SoundManager.Instance.bgmPlayer.FadeOut(App.core.currentBattleVO.bgm_path, 2f);
 		}
 
 		private void MusicResultWin()
 		{
-			SoundManager instance = SoundManager.Instance;
-			instance.PlayBGM("result_win");
+			SoundManager.Instance.PlayBGM("result_win");
 		}
 
 		protected void StartToPlayBGM()
 		{
-			SoundManager instance = SoundManager.Instance;
-			instance.PlayBGM(App.core.currentBattleVO.bgm_path);
+			SoundManager.Instance.PlayBGM(App.core.currentBattleVO.bgm_path);
 		}
 
 		protected virtual void OnLoadScene(SceneControllerBase battleScene)
@@ -556,7 +548,7 @@ namespace Jalriren.Battle
 			// Earlier enter-complete handlers are removed so that only the background-disabling
 			// handler runs when the scene finishes entering.
 			battleScene.ClearEventOnEnterComplete();
-			battleScene.onEnterComplete = (Action)Delegate.Combine(battleScene.onEnterComplete, new Action(App.sceneLoader.DisableAllBackground));
+			battleScene.onEnterComplete += App.sceneLoader.DisableAllBackground;
 			this._battleUnitManager = battleScene.gameObject.FindDeep("BattleUnitManager", false).GetComponent<BattleUnitManager>();
 			this._battleUIManager = battleScene.gameObject.FindDeep("BattleUIManager", false).GetComponent<BattleUIManager>();
 			this._mode = BaseBattle.BattleMode.LOAD_ASSET_BUNDLE_WAIT;
@@ -578,7 +570,7 @@ namespace Jalriren.Battle
 		protected virtual void StartSyncAll()
 		{
 			// Cleared so that SYNC_ALL_WAIT waits for a fresh sync-all reply.
-			this._syncAllPross = false;
+			this._syncAllReceived = false;
 			this._battleUIManager.HideLoading();
 		}
 
@@ -628,14 +620,14 @@ namespace Jalriren.Battle
 					{
 						this.RetrySyncAll();
 					}
-					if (this._syncAllPross)
+					if (this._syncAllReceived)
 					{
-						// Only the owner sends the start command, and _startPross makes sure it is
+						// Only the owner sends the start command, and _startCmdSent makes sure it is
 						// sent once per battle (InitStateFlag resets it).
-						if (App.core.currentBattleVO.owner_id == App.core.playerVO.id && !this._startPross)
+						if (App.core.currentBattleVO.owner_id == App.core.playerVO.id && !this._startCmdSent)
 						{
 							this._realtimeBattleProxy.BattleStartCmd();
-							this._startPross = true;
+							this._startCmdSent = true;
 						}
 						this._mode = BaseBattle.BattleMode.BATTLE_LOOP;
 					}
@@ -655,14 +647,13 @@ namespace Jalriren.Battle
 					this.BattleLoop();
 					// Only while fewer than 10 parties have joined; once the party count reaches
 					// 10, no more player-ids requests are sent.
-					if (App.core.currentBattleVO.NumPartys() < 10)
+					if (App.core.currentBattleVO.NumPartys() < MAX_PARTY_NUM)
 					{
 						int ln_time = Utils.GetTimer();
 						// Polling runs every 2000 ms until the first player-ids request goes out,
 						// then every 10000 ms. The timer starts at 0, so the first request is sent
 						// once Utils.GetTimer() passes 2000.
-						int num = (!this.battle_players_polling_first_time) ? 10000 : 2000;
-						int ln_sleep = num;
+						int ln_sleep = (!this.battle_players_polling_first_time) ? BATTLE_PLAYERS_POLLING_TIME : BATTLE_PLAYERS_POLLING_FIRST_TIME;
 						if (ln_time - this.battle_players_polling_timer > ln_sleep)
 						{
 							this.battle_players_polling_first_time = false;
@@ -689,8 +680,7 @@ namespace Jalriren.Battle
 				{
 					if (App.core.currentBattleVO.battleType == BattleVO.BattleType.SOLO)
 					{
-						SEContainer se = this._battleUIManager.wonEffectPrefab.GetComponent<SEContainer>();
-						se.PlaySE();
+						this._battleUIManager.wonEffectPrefab.GetComponent<SEContainer>().PlaySE();
 					}
 					else
 					{
@@ -752,7 +742,7 @@ namespace Jalriren.Battle
 				this._battleProxyFinish = false;
 				if (App.core.currentBattleVO.battleType == BattleVO.BattleType.RAID)
 				{
-					App.proxy.battleProxy.Finish(new Action(this.BattleProxyFinishCallback));
+					App.proxy.battleProxy.Finish(this.BattleProxyFinishCallback);
 				}
 				this.FadeOutBGM();
 				break;
@@ -772,7 +762,7 @@ namespace Jalriren.Battle
 					{
 						if (this._won)
 						{
-							this.ExitPross();
+							this.ExitProcess();
 							return BaseBattle.ReturnStatus.HOME;
 						}
 						if (this._reload)
@@ -781,7 +771,7 @@ namespace Jalriren.Battle
 						}
 						else
 						{
-							this.ExitPross();
+							this.ExitProcess();
 							return BaseBattle.ReturnStatus.HOME;
 						}
 					}
@@ -790,7 +780,7 @@ namespace Jalriren.Battle
 				{
 					if (this._won)
 					{
-						this.ExitPross();
+						this.ExitProcess();
 					}
 					else
 					{
@@ -818,8 +808,8 @@ namespace Jalriren.Battle
 				break;
 			case BaseBattle.BattleMode.GOTO_HOME_LOOP:
 				this.BattleLoop();
-				this.ExitPross();
-				// ExitPross runs on every frame spent in this state. The caller is expected to
+				this.ExitProcess();
+				// ExitProcess runs on every frame spent in this state. The caller is expected to
 				// leave the battle once it receives HOME.
 				return BaseBattle.ReturnStatus.HOME;
 			case BaseBattle.BattleMode.RESULT:
@@ -844,7 +834,7 @@ namespace Jalriren.Battle
 				break;
 			case BaseBattle.BattleMode.EXIT:
 				Debug.logger.LogWarning("Warning", "mode == BattleMode.EXIT");
-				this.ExitPross();
+				this.ExitProcess();
 				this._mode = BaseBattle.BattleMode.FADE_OUT;
 				break;
 			case BaseBattle.BattleMode.FADE_OUT:
@@ -917,11 +907,11 @@ namespace Jalriren.Battle
 				this._resultNone = false;
 				// Only 1 (won) and 2 (lost) are known. Any other value keeps the previous _won
 				// value and logs an error.
-				if (la_info.battle_result == 1)
+				if (la_info.battle_result == RESULT_PLAYER_WON)
 				{
 					this._won = true;
 				}
-				else if (la_info.battle_result == 2)
+				else if (la_info.battle_result == RESULT_PLAYER_LOST)
 				{
 					this._won = false;
 				}
@@ -1043,12 +1033,9 @@ namespace Jalriren.Battle
 			// A null units list throws here; positions are refreshed even when the list is empty.
 			if (player_info.units.Count != 0)
 			{
-				List<BattleInfo.Unit> units = player_info.units;
+				foreach (BattleInfo.Unit unit in player_info.units)
 				{
-					foreach (BattleInfo.Unit unit in units)
-					{
-						this.SyncUnit(unit);
-					}
+					this.SyncUnit(unit);
 				}
 			}
 			this._battleUnitManager.SetPositionUnitPlayer();
@@ -1084,9 +1071,9 @@ namespace Jalriren.Battle
 
 		private bool _setAutoTargetReq = true;
 
-		private bool _startPross;
+		private bool _startCmdSent;
 
-		private bool _syncAllPross;
+		private bool _syncAllReceived;
 
 		private int _syncAllRetry;
 

@@ -95,9 +95,9 @@ namespace Jalriren.Core
                     // A story skipped while its bundles loaded is not played.
                     if (storyVO == null) return;
                     Dictionary<string, Texture2D> faceIconDictionaryByTextrue2D = faceIconDictionary.ToDictionary(keyValue => keyValue.Key, keyValue => keyValue.Value as Texture2D);
-                    Dictionary<string, GameObject> faceIconDictionaryByGameObject = faceSceneDictionary.ToDictionary(keyValue => keyValue.Key, keyValue => keyValue.Value as GameObject);
+                    Dictionary<string, GameObject> faceSceneDictionaryByGameObject = faceSceneDictionary.ToDictionary(keyValue => keyValue.Key, keyValue => keyValue.Value as GameObject);
                     
-                    _storyPlayer.Initialize(storyVO, faceIconDictionaryByTextrue2D, faceIconDictionaryByGameObject, () =>
+                    _storyPlayer.Initialize(storyVO, faceIconDictionaryByTextrue2D, faceSceneDictionaryByGameObject, () =>
                     {
                         storyVO = null;
                         FadeIn();
@@ -127,7 +127,7 @@ namespace Jalriren.Core
 			_cachedBGMName = string.Empty;
         }
 
-        private void OnClickSkipButton(System.Action callback, bool skip_dialog_fig)
+        private void OnClickSkipButton(System.Action callback, bool skip_dialog_flg)
         {
             // A skip runs the same callback the caller gets on normal completion.
             this.onSkipButtonClick = callback;
@@ -137,7 +137,7 @@ namespace Jalriren.Core
 			button.onClick.AddListener(() => 
 			{
                 // When the flag is set, skipping needs confirmation in a yes/no window first.
-                if (skip_dialog_fig)
+                if (skip_dialog_flg)
                 {
                     WindowManager.OpenWithModal(
                     YesNoWindow.Build(

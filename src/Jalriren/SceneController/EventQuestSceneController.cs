@@ -227,10 +227,10 @@ namespace Jalriren.SceneController
 					// Every second, adds 1 to the elapsed seconds of quests whose status is -1
 					// only; other quests' counters stay at 0.
 					_questListItemVOs
-						.Where(questListItemVOs => questListItemVOs.questVO.status == -1)
-						.ForEach(questListItemVOs =>
+						.Where(questListItemVO => questListItemVO.questVO.status == -1)
+						.ForEach(questListItemVO =>
 						{
-							questListItemVOs.leftSecFromAPICalled.Value += 1f;
+							questListItemVO.leftSecFromAPICalled.Value += 1f;
 						});
 				});
 

@@ -289,12 +289,12 @@ namespace Jalriren.SceneController
 		
 		private void ShowConfirmDlg(string itemName, int rewardItemCount)
 		{
-			var dc = ConfirmWindow.Build(
+			var window = ConfirmWindow.Build(
 				"確認",
 				"交換で「" + itemName + "」を" + rewardItemCount + "個入手しました。",
 				ExchangeSoulListSceneController.Load,
 				"閉じる");
-			WindowManager.OpenWithModal(dc);
+			WindowManager.OpenWithModal(window);
 		}
 		
 		/// <summary>

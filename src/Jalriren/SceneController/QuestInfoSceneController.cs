@@ -585,23 +585,23 @@ namespace Jalriren.SceneController
 
 			for( int ii = 0; ii < names.Length; ii++ )
 			{
-				Transform targetItems = GameObject.Instantiate( _textListItemPrefab ).transform;
-				targetItems.SetParent( _targetItemListParent, false );
-				targetItems.gameObject.SetActive( true );
+				Transform targetItem = GameObject.Instantiate( _textListItemPrefab ).transform;
+				targetItem.SetParent( _targetItemListParent, false );
+				targetItem.gameObject.SetActive( true );
 
-				targetItems.FindDeep( "Name", false ).GetComponent<Text>().text = names[ii];
+				targetItem.FindDeep( "Name", false ).GetComponent<Text>().text = names[ii];
 
 				// A positive count shows the number left; zero or less marks the target as
 				// complete.
 				if( int.Parse( counts[ii] ) > 0 )
 				{
-					targetItems.FindDeep("Complete", true).SetActive( false );
-					targetItems.FindDeep("Count", true).FindDeep("Value", false).GetComponent<Text>().text = counts[ii];
+					targetItem.FindDeep("Complete", true).SetActive( false );
+					targetItem.FindDeep("Count", true).FindDeep("Value", false).GetComponent<Text>().text = counts[ii];
 				}
 				else
 				{
-					targetItems.FindDeep("Complete", true).SetActive( true );
-					targetItems.FindDeep("Count", true).SetActive( false );
+					targetItem.FindDeep("Complete", true).SetActive( true );
+					targetItem.FindDeep("Count", true).SetActive( false );
 				}
 			}
 		}

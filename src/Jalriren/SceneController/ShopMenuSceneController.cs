@@ -83,17 +83,17 @@ namespace Jalriren.SceneController
 
         public void OnClickRecoverPointButton()
         {
-            var danger = PowerYesNoDialog.Build(this.yesNoDialogPrefab,
+            var dialog = PowerYesNoDialog.Build(this.yesNoDialogPrefab,
                 "行動力回復",
                 "100神力を消費して現在の最大行動力分\nだけ行動力を回復します。\n\n行動力を回復しますか？",
                 BuyRecoverAP, null);
 
-            WindowManager.OpenWithModal(danger, true);
+            WindowManager.OpenWithModal(dialog, true);
         }
 
         public void OnClickExpandCharaMaxButton()
         {
-            var danger = PowerYesNoDialog.Build (this.yesNoDialogPrefab, 
+            var dialog = PowerYesNoDialog.Build (this.yesNoDialogPrefab, 
                 "式姫の最大所持数の拡張", 
                 "80神力を消費して\n式姫の最大所持数を" + App.core.gameInfoVO.increase_unit_max_num_by_item + "つ拡張させることができます。\n\n" + "式姫の最大所持数を拡張しますか？",
 				BuyExpandCharaMaxItem,
@@ -103,7 +103,7 @@ namespace Jalriren.SceneController
 				App.core.gameInfoVO.increase_unit_max_num_by_item,
 				false);
 
-            WindowManager.OpenWithModal(danger, true);
+            WindowManager.OpenWithModal(dialog, true);
         }
 
         public void OnClickExpandFriendMaxButton()
@@ -112,7 +112,7 @@ namespace Jalriren.SceneController
             // friend list is returned.
             App.proxy.friendProxy.FriendList((List<FriendVO> friendVOList) =>
             {
-				var danger = PowerYesNoDialog.Build (this.yesNoDialogPrefab, 
+				var dialog = PowerYesNoDialog.Build (this.yesNoDialogPrefab, 
 					"フレンドの最大数の拡張", 
 					"80神力を消費して\nフレンドの最大数を" + App.core.gameInfoVO.increase_friend_max_num_by_item + "つ拡張させることができます。\n\n" + "フレンドの最大数を拡張しますか？",
 					BuyExpandFriendMaxItem,
@@ -122,7 +122,7 @@ namespace Jalriren.SceneController
 					App.core.gameInfoVO.increase_friend_max_num_by_item,
 					true);
 
-				WindowManager.OpenWithModal(danger, true);
+				WindowManager.OpenWithModal(dialog, true);
             }, null);
         }
 

@@ -58,7 +58,7 @@ namespace Jalriren.SceneController
 
         public GameObject addScrollItem()
         {
-            var go = GameObject.Instantiate(_listItemPrefab) as GameObject;
+            var go = GameObject.Instantiate(_listItemPrefab);
 			go.transform.SetParent(scrollRect.content, false);
             return go; 
         }

@@ -98,13 +98,13 @@ namespace Scenes.ShopMenu
                 else if (status == 1)
                 {
                     // Closing this dialog leaves the power shop and returns to the shop menu.
-                    var yesNoWindow = ConfirmWindow.Build(
+                    var confirmDialog = ConfirmWindow.Build(
                         "エラー",
                         "年齢制限のため、このアイテムを購入できません。",
                         ShopMenuSceneController.Load,
                         "閉じる"
                     );
-                    WindowManager.OpenWithModal(yesNoWindow, true); 
+                    WindowManager.OpenWithModal(confirmDialog, true); 
                 }
                 else
                 {

@@ -41,7 +41,7 @@ namespace Scenes.ShopMenu
             string titleStr,
             string mainStr,
             UnityAction onClickYes,
-			UnityAction onClose,
+			UnityAction onClickNo,
 			int haveNum = -1,
 			int maxNum = 0,
 			int expandNum = 0,
@@ -86,8 +86,8 @@ namespace Scenes.ShopMenu
 
 			dlg.noButton.onClick.AddListener(() => 
 			{
-				if(onClose != null)
-				onClose();
+				if(onClickNo != null)
+				onClickNo();
 				dlg.AnimationClose();
 			});
 

@@ -44,7 +44,7 @@ namespace Jalriren.Battle.Solo
 			Action no = () =>
 			{
 				_mode = BattleMode.SOLO_CONTINUE_NO;
-				ExitPross();
+				ExitProcess();
 				BattleSceneController.Leave(ReturnStatus.FIELD);
 			};
 			string message = App.core.gameInfoVO.solo_continue_power + "神力で全員を復活させ、戦闘を続けますか？";
